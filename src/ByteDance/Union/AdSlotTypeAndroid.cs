@@ -1,0 +1,32 @@
+using System;
+using UnityEngine;
+
+namespace ByteDance.Union {
+    internal static class AdSlotTypeAndroid {
+        /// <summary>
+        /// Codes are not contiguous: nothing maps to 6. Any unlisted slot type throws.
+        /// </summary>
+        public static int ToAndroid(this AdSlotType type) {
+            switch (type) {
+                case AdSlotType.Banner:
+                    return 1;
+                case AdSlotType.InteractionAd:
+                    return 2;
+                case AdSlotType.Splash:
+                    return 3;
+                case AdSlotType.CachedSplash:
+                    return 4;
+                case AdSlotType.Feed:
+                    return 5;
+                case AdSlotType.RewardVideo:
+                    return 7;
+                case AdSlotType.FullScreenVideo:
+                    return 8;
+                case AdSlotType.DrawFeed:
+                    return 9;
+                default:
+                    throw new NotSupportedException($"Unknown AdSlotType: {type}");
+            }
+        }
+    }
+}

@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using HS;
+
+/// <summary>
+/// Queue entry for one prop; the planet-named fields hold the prop id and an unused count.
+/// </summary>
+public class PropQueue
+{
+
+    public int pid;
+    public string planetId;  //星球ID
+    public int planetNum;   //星球个数
+}
+
+
+/// <summary>
+/// Spawns a level's props, following the same wave stages as PlanetManager.IsOutTimes.
+/// </summary>
+public class PropManager : MonoBehaviour
+{
+    public static PropManager Instance;
+
+    private LevelData CurLevelData;
+
+    private List<PropQueue> propList = new List<PropQueue>();
+    private Transform PropParent;
+    private GameObject PlanetPosL;
+    private GameObject PlanetPosR;
+    private float CreateTime;
+    private float CreateTimer;
+    private float Prob;
+    private bool CreateFlag;
+    private int IsOutCount = 0;
+    private int TotalCount = 0;
+
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    public void CreatePropPolicy(LevelData curLD, Transform parent, GameObject PlanetPosL, GameObject PlanetPosR)
+    {
+        CurLevelData = curLD;
+        PropParent = parent;
+        this.PlanetPosL = PlanetPosL;
+        this.PlanetPosR = PlanetPosR;
+        propList.Clear();
+        CreateFlag = true;
+        ResetTime();
+        Prob = 0.9f;
+
+        TotalCount = 0;
+        IsOutCount = 0;
+        string[] lv = curLD.Propid.Split(',');
+        int num = curLD.PropNum;
+        for (int i = 0; i < lv.Length; i++)
+        {
+            // Integer division drops the remainder: PropNum 7 over 3 ids gives 2 each, so 6 props.
+            int r =num/ lv.Length;
+            for (int j = 0; j < r; j++)
+            {
+                PropQueue pq = new PropQueue();
+                pq.pid = i * 1000 + j;
+                pq.planetId = lv[i];
+                pq.planetNum = -1;
+                propList.Add(pq);
+            }
+            TotalCount += r;
+        }
+
+        // Runs one immediate attempt; it is still subject to the wave limit.
+        CreatePlanetOne();
+    }
+
+    void ResetTime()
+    {
+        CreateTimer = 0;
+        CreateTime = 1f;
+    }
+
+    void FixedUpdate()
+    {
+        if (GameControl.GetInstance().IsRunning && !GameControl.GetInstance().IsOver && !GameControl.GetInstance().IsPass)
+        {
+            // At most 3 live props by tag.
+            int planetCount = GameObject.FindGameObjectsWithTag("Prop").Length;
+            int maxNum = 3;
+            if (planetCount >= maxNum)
+            {
+                return;
+            }
+            CreateFlag = true;
+        }
+        else
+        {
+            CreateFlag = false;
+        }
+    }
+    // Update is called once per frame
+    void Update()
+    {
+        if (!GameControl.GetInstance().IsRunning)
+        {
+            return;
+        }
+        if (GameControl.GetInstance().IsOver)
+        {
+            return;
+        }
+        if (!CreateFlag)
+        {
+            return;
+        }
+
+        bool Flag = false;
+        CreateTimer += Time.deltaTime;
+        if (CreateTimer >= CreateTime)
+        {
+            float CreateProb = UnityEngine.Random.Range(0, 100) / 100f;
+            if (CreateProb < Prob)
+            {
+                Flag = true;
+            }
+
+            ResetTime();
+        }
+        if (Flag)
+        {
+            CreatePlanetOne();
+        }
+    }
+
+    public void CreatePlanetOne()
+    {
+        if (propList.Count <= 0)
+            return;
+
+        int total = TotalCount;
+        // Props follow the planet waves; with TotalCount 6 the limits are 1, 3, then 6.
+        if (PlanetManager.Instance.IsOutTimes < 1)
+        {
+            if (IsOutCount >= (int)(total * 0.3f))
+            {
+                return;
+            }
+        }
+        else if (PlanetManager.Instance.IsOutTimes < 2)
+        {
+            if (IsOutCount >= (int)(total * 0.6f))
+            {
+                return;
+            }
+        }
+        else if (PlanetManager.Instance.IsOutTimes < 3)
+        {
+            if (IsOutCount >= (int)(total * 1f))
+            {
+                return;
+            }
+        }
+        else
+        {
+            return;
+        }
+
+        int beginIndex = UnityEngine.Random.Range(0, propList.Count);
+
+        for (int i = 0; i < propList.Count; i++)
+        {
+            // Unlike planets, every entry is unspawned, so the first random index is always taken
+            // and removed at once.
+            int idx = (beginIndex + i) % propList.Count;
+            PropQueue pq = propList[idx];
+
+            PropData data = GameCache.GetInstance().PropData[int.Parse(pq.planetId)];
+
+            Vector3 PlanetStart = PlanetPosL.transform.position;
+            PlanetStart.x = UnityEngine.Random.Range(PlanetPosL.transform.position.x, PlanetPosR.transform.position.x);
+            PlanetStart.y = PlanetStart.y + UnityEngine.Random.Range(0f, 2f);
+            PropCtrl.CreateProp(PropParent, PlanetStart, data);
+            IsOutCount++;
+            propList.Remove(pq);
+            break;
+
+        }
+    }
+}

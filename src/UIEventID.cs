@@ -1,0 +1,23 @@
+/// <summary>
+/// Messages sent through MsgMgr; PlanetDestory carries a planet pid, and EatProps and PropTimerEnd
+/// carry a prop id as a string.
+/// </summary>
+public enum UIEventID
+{
+    GetAward,
+    ReviveSucc,
+    Calibration,
+    DailyTask,
+    InitNoSuccAdsTips,
+    ShopSuccess,
+    ShopFailed,
+    ShopCancel,
+    EatProps,
+    PropTimerEnd,
+    PropIconActive,
+    PropAddPoint,
+    AutoFly,
+    ReduceLevel,
+    PlanetDestory,
+    FinshLoadConfig,
+}

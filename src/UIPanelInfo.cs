@@ -1,0 +1,22 @@
+using UnityEngine;
+using Message;
+using DG.Tweening;
+using Modules.Config;
+using HotFix;
+using GameHotFix;
+/// <summary>
+/// UI面板信息
+/// </summary>
+public class UIPanelInfo
+{
+    /// <summary>
+    /// Data handed to the panel.
+    /// </summary>
+    public IUIData UIData;
+    public UILevel Level;
+    /// <summary>
+    /// Bundle holding the panel resource.
+    /// </summary>
+    public string AssetBundleName;
+    public string PanelName;
+}

@@ -1,0 +1,10 @@
+using UnityEngine.UI;
+using UnityEngine;
+
+/// <summary>
+/// Data type for the offline coin panel; it carries no fields.
+/// </summary>
+public class UI_OfflineCoinData : UIPanelData
+{
+
+}

@@ -1,0 +1,12 @@
+using HS.Base;
+using HSIIdle.UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Panel data for the task panel; it carries no fields.
+/// </summary>
+public class UI_TaskData : UIPanelData
+{
+    public UI_TaskData() { }
+}
