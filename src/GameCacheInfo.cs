@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using static DailyTask;
+using DailyTask;
 
 /// <summary>
 /// Player save data: settings, levels, coins, upgrade levels and daily task state. The getters

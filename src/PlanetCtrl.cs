@@ -259,7 +259,7 @@ public class PlanetCtrl : MonoBehaviour
                     deadCoin++;
                 }
                 GameControl.GetInstance().AddScore(deadCoin);
-                MsgMgr.SendMessage(UIEventID.PlanetDie, pid.ConverToString());
+                MsgMgr.SendMessage(UIEventID.PlanetDestory, pid.ConverToString());
                 if (explosion != null)
                 {
                     Instantiate(explosion, transform.position, transform.rotation, transform.parent);
@@ -358,7 +358,7 @@ public class PlanetCtrl : MonoBehaviour
                     MsgMgr.SendMessage(UIEventID.FlyCoinNotify, 1, transform.position.x, transform.position.y, transform.position.z, UI_PlayPanel.CoinPos.x, UI_PlayPanel.CoinPos.y, UI_PlayPanel.CoinPos.z, 0.7f);
                 }
                 GameControl.GetInstance().AddScore(deadCoin);
-                MsgMgr.SendMessage(UIEventID.PlanetDie, pid.ConverToString());
+                MsgMgr.SendMessage(UIEventID.PlanetDestory, pid.ConverToString());
                 if (explosion != null)
                 {
                     Instantiate(explosion, transform.position, transform.rotation, transform.parent);

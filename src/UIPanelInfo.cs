@@ -1,9 +1,5 @@
 using UnityEngine;
-using Message;
 using DG.Tweening;
-using Modules.Config;
-using HotFix;
-using GameHotFix;
 /// <summary>
 /// UI面板信息
 /// </summary>

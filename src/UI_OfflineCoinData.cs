@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Data type for the offline coin panel; it carries no fields.
 /// </summary>
-public class UI_OfflineCoinData : UIPanelData
+public partial class UI_OfflineCoinData : UIPanelData
 {
 
 }

@@ -3,7 +3,7 @@ using System;
 using UnityEngine.UI;
 using HS.Base;
 
-public class UI_OfflineCoinData : UIPanelData
+public partial class UI_OfflineCoinData : UIPanelData
 {
     public UI_OfflineCoinData() { }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using HotFix;
 using HS.Base;
 using UnityEngine;
 using UnityEngine.UI;

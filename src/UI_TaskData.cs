@@ -1,5 +1,4 @@
 using HS.Base;
-using HSIIdle.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
