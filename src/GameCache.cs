@@ -339,6 +339,8 @@ public class GameCache : HS.Base.HS_SingletonGameObject<GameCache>
     {
         MsgMgr.AddListener(UIEventID.FinshLoadConfig, (Message msg) =>
         {
+            UIMgr.DestoryUI(UI_LoadingPanel.NAME);
+            UIMgr.ShowUI(UI_GamePanel.NAME);
         });
     }
 

@@ -243,7 +243,7 @@ public class PlaneCtrl : MonoBehaviour
             float curTimeWeapon = Time.time;
             if (curTimeWeapon > nextWeapon)
             {
-                nextWeapon = curTimeWeapon + 1f / GameAccountCahche.GetInstance().GameCacheInfo.getCurWeaponRate();
+                nextWeapon = curTimeWeapon + 1f / (float)GameAccountCahche.GetInstance().GameCacheInfo.getCurWeaponRate();
                 //判断武器的类型
                 float power = GameAccountCahche.GetInstance().GameCacheInfo.getCurWeaponPower();
                 if (weaponData.ActType == 1)

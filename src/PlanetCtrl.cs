@@ -314,6 +314,10 @@ public class PlanetCtrl : MonoBehaviour
                     GetComponent<Rigidbody2D>().velocity = moveDirection * runSpeed();
                 }
             }
+            else if (collision.name == ConstData.MapEnd)
+            {
+                resetPosition();
+            }
         }
         else
         {
@@ -408,9 +412,9 @@ public class PlanetCtrl : MonoBehaviour
                 GameControl.GetInstance().GameOver();
             }
         }
-        // Destroys whatever hit the planet, except the light weapon and a stop weapon that has
-        // just killed it.
-        if (collision.tag != "WeaponLight" && (collision.tag != "WeaponStop" || hp >= 0))
+        // Destroys whatever hit the planet, except the walls, planets and props it bounces off, the
+        // light weapon and a stop weapon that has just killed it.
+        if (collision.tag != "Boundary" && collision.tag != "Planet" && collision.tag != "Prop" && collision.tag != "WeaponLight" && (collision.tag != "WeaponStop" || hp >= 0))
         {
             //添加不是武器子弹的删除判定
             GameObject.Destroy(collision.gameObject);

@@ -8,6 +8,18 @@ using UnityEngine.UI;
 /// </summary>
 public class PropCtrl : MonoBehaviour
 {
+    /// <summary>
+    /// Prop kinds, valued as the Prop table's ids.
+    /// </summary>
+    public enum PropType
+    {
+        PropDouble = 1,
+        PropSlow,
+        PropCoin,
+        PropNone,
+        PropLater,
+        PropHelp,
+    }
 
     private Vector3 initPos;
     public Vector3 moveSpeed;
@@ -77,6 +89,10 @@ public class PropCtrl : MonoBehaviour
                     moveDirection.y = -Mathf.Abs(moveDirection.y);
                     this.GetComponent<Rigidbody2D>().velocity = moveDirection * moveSpeed.y;
                 }
+            }
+            else if (collision.name == ConstData.MapEnd)
+            {
+                resetPosition();
             }
         }
         else if (collision.tag == "Player" || collision.tag == "PlayerHelp")

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Logging through Debug, switched off with EnableLog.
+/// </summary>
+public static class D
+{
+    public static bool EnableLog = true;
+
+    public static void Log(object message)
+    {
+        if (EnableLog)
+        {
+            Debug.Log(message);
+        }
+    }
+
+    public static void LogError(object message)
+    {
+        if (EnableLog)
+        {
+            Debug.LogError(message);
+        }
+    }
+}
