@@ -21,10 +21,11 @@ public class MapManager : MonoBehaviour
         GameRoot = CreateChild("GameRoot", Vector3.zero);
         PlanetPosL = CreateChild("PlanetPosL", new Vector3(-2.2f, 5.6f, 0));
         PlanetPosR = CreateChild("PlanetPosR", new Vector3(2.2f, 5.6f, 0));
-        // The walls' inner edges lie on the screen's edges; the sides reach above the spawn area.
+        // The walls' inner edges lie on the screen's edges; the sides and the top reach above the
+        // spawn area, so a planet sent upwards there comes back.
         CreateWall("B_lf", new Vector3(-3.3125f, 2, 0), new Vector2(1, 20));
         CreateWall("B_rt", new Vector3(3.3125f, 2, 0), new Vector2(1, 20));
-        CreateWall("B_up", new Vector3(0, 5.5f, 0), new Vector2(8, 1));
+        CreateWall("B_up", new Vector3(0, 8.5f, 0), new Vector2(8, 7));
         CreateWall(ConstData.MapEnd, new Vector3(0, -6, 0), new Vector2(8, 1));
         gameObject.AddComponent<PlanetManager>();
         gameObject.AddComponent<PropManager>();

@@ -36,16 +36,24 @@ public static class Fresh
         {
             return false;
         }
+        Run(test, method);
+        return true;
+    }
+
+    /// <summary>
+    /// Runs a method of the test's class in a new copy, as a new run of the game would.
+    /// </summary>
+    public static void Run(object test, string method, params object[] args)
+    {
         Type type = new Copy().LoadFromAssemblyPath(typeof(Fresh).Assembly.Location).GetType(test.GetType().FullName);
         try
         {
-            type.GetMethod(method).Invoke(Activator.CreateInstance(type), null);
+            type.GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Activator.CreateInstance(type), args);
         }
         catch (TargetInvocationException e)
         {
             ExceptionDispatchInfo.Capture(e.InnerException).Throw();
         }
-        return true;
     }
 
     /// <summary>
@@ -58,10 +66,15 @@ public static class Fresh
     /// </summary>
     public static string Start(string saveDir = null)
     {
-        saveDir = saveDir ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        saveDir = saveDir ?? NewFolder();
         UnityEngine.Host.Log = Log = new StringWriter();
         Program.Start(saveDir);
         return saveDir;
+    }
+
+    public static string NewFolder()
+    {
+        return Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
     }
 
     /// <summary>
