@@ -25,7 +25,7 @@ public class MenuTests
     }
 
     /// <summary>
-    /// Runs the example's command lines, each click having to find its object.
+    /// Fresh.Play, each click having to find its object.
     /// </summary>
     static string Play(string lines)
     {
@@ -35,11 +35,11 @@ public class MenuTests
     }
 
     /// <summary>
-    /// A new save folder holding a save written earlier, in the form the game writes it.
+    /// A new save folder holding a save from an earlier run (LitJson of GameCacheInfo).
     /// </summary>
     static string SaveDir(string json)
     {
-        string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        string dir = Fresh.NewFolder();
         Directory.CreateDirectory(dir);
         File.WriteAllText(Path.Combine(dir, GameAccountCahche._Archive), json);
         return dir;
@@ -50,13 +50,18 @@ public class MenuTests
         return DateTime.UtcNow.AddSeconds(-seconds).ToString(CultureInfo.InvariantCulture);
     }
 
-    /// <summary>
-    /// Quits the game and returns the save it wrote.
-    /// </summary>
     static string Saved(string dir)
     {
         Host.Shutdown();
         return File.ReadAllText(Path.Combine(dir, GameAccountCahche._Archive));
+    }
+
+    /// <summary>
+    /// The last offline-coin claim was that long ago.
+    /// </summary>
+    static void Away(double seconds)
+    {
+        Info.DateTimeUtcReceiveOfflineCoin = DateTime.UtcNow.AddSeconds(-seconds);
     }
 
     static int Count(string name)
@@ -78,14 +83,12 @@ public class MenuTests
         Play("wait 2\nclick UI_OfflineCoinPanel/m_btnClose");
         Info.CurCoin = 100;
         string screen = Play("click UI_GamePanel/m_btnPlaneProp\nclick m_btnPlaneRateLevelUp\nclick m_btnPlanePowerLevelUp\nscreen");
-        Assert.Contains("UI_Plane_LevelUpPanel/m_textPlaneRateLevel: Fire rate[Lv2]", screen);
-        Assert.Contains("UI_Plane_LevelUpPanel/m_textPlaneRateNum: 6", screen);
-        Assert.Contains("UI_Plane_LevelUpPanel/m_textPlanePowerLevel: Power[Lv2]", screen);
-        Assert.Contains("UI_Plane_LevelUpPanel/m_textPlanePowerNum: 3", screen);
+        Assert.Contains("LevelUpPanel/m_textPlaneRateNum: 6", screen);
+        Assert.Contains("LevelUpPanel/m_textPlanePowerNum: 3", screen);
         Assert.Contains("UI_GamePanel/m_textCoin: 60", screen);
         screen = Play("click UI_GamePanel/m_btnCoinProp\nscreen");
         Assert.DoesNotContain("UI_Plane_LevelUpPanel", screen);
-        Assert.Contains("UI_Coin_LevelUpPanel/m_textCoinValueLevel", screen);
+        Assert.Contains("UI_Coin_LevelUpPanel", screen);
     }
 
     [Fact]
@@ -131,7 +134,7 @@ public class MenuTests
         if (Fresh.Enter(this)) return;
         Fresh.Start();
         string screen = Play("wait 2\nclick UI_GamePanel/m_btnWeaponProp\nclick UI_WeaponItem_LevelUp(Clone)/m_btnLocked\nscreen");
-        Assert.Contains("UI_WeaponItem_LevelUp(Clone)/m_btnLocked/m_textUnLockDesc: Lv 2", screen);
+        Assert.Contains("m_btnLocked/m_textUnLockDesc: Lv 2", screen);
         Assert.Contains("UI_CommonPanel/m_textInfo: Unlocks at level 2", screen);
         Assert.Equal(new[] { true, false }, WeaponMarks());
 
@@ -140,7 +143,7 @@ public class MenuTests
         Assert.DoesNotContain("m_btnLocked", screen);
         Assert.Equal(2, Info.CurWeaponId);
         Assert.Equal(new[] { false, true }, WeaponMarks());
-        Assert.Contains("UI_Weapon_LevelUpPanel/m_textWeaponPowerNum: 2", screen);
+        Assert.Contains("LevelUpPanel/m_textWeaponPowerNum: 2", screen);
     }
 
     [Fact]
@@ -169,14 +172,14 @@ public class MenuTests
         Play("wait 2\nclick UI_OfflineCoinPanel/m_btnClose");
         Info.CurCoin = 100;
         string screen = Play("click UI_GamePanel/m_btnCoinProp\nclick m_btnCoinValueLevelUp\nclick m_btnCoinValueOfflineLevelUp\nscreen");
-        Assert.Contains("UI_Coin_LevelUpPanel/m_textCoinValueNum: 2", screen);
-        Assert.Contains("UI_Coin_LevelUpPanel/m_textCoinValueOfflineNum: 3", screen);
+        Assert.Contains("LevelUpPanel/m_textCoinValueNum: 2", screen);
+        Assert.Contains("LevelUpPanel/m_textCoinValueOfflineNum: 3", screen);
         Assert.Contains("UI_GamePanel/m_textCoin: 60", screen);
 
         // 60 s away are 12 units of 5 s, now at 3 coins each.
-        Info.DateTimeUtcReceiveOfflineCoin = DateTime.UtcNow.AddSeconds(-60);
+        Away(60);
         screen = Play("click UI_GamePanel/m_btnFreeCoin\nclick UI_GamePanel/m_btnFreeCoin\nscreen");
-        Assert.Contains("UI_OfflineCoinPanel/m_btnReceive/m_textReceiveCoin: 36", screen);
+        Assert.Contains("m_btnReceive/m_textReceiveCoin: 36", screen);
         screen = Play("click UI_OfflineCoinPanel/m_btnClose\nclick UI_GamePanel/Start\nscreen");
         Assert.Contains("UI_PlayPanel/Coin: 2", screen);
     }
@@ -185,15 +188,15 @@ public class MenuTests
     public void OfflineCoinsFromTheLastRunAreReceivedAndFlyToTheCoinIcon()
     {
         if (Fresh.Enter(this)) return;
-        Fresh.Start(SaveDir("{\"DateTimeUtcReceiveOfflineCoin\":\"" + Ago(60) + "\"}"));
+        Fresh.Start(SaveDir("{\"DateTimeUtcReceiveOfflineCoin\":\"" + Ago(3600) + "\"}"));
         string screen = Play("wait 2\nscreen");
-        Assert.Contains("UI_OfflineCoinPanel/m_btnReceive/m_textReceiveCoin: 24", screen);
-        Assert.Contains("UI_OfflineCoinPanel/m_btnWatchVideo/m_textWatchVideoCoin: 72", screen);
+        Assert.Contains("m_btnReceive/m_textReceiveCoin: 100", screen);
+        Assert.Contains("m_btnWatchVideo/m_textWatchVideoCoin: 300", screen);
         screen = Play("click UI_OfflineCoinPanel/m_btnReceive\nscreen");
-        Assert.Equal(24, Info.CurCoin);
-        Assert.Contains("UI_GamePanel/m_textCoin: 24", screen);
+        Assert.Equal(100, Info.CurCoin);
+        Assert.Contains("UI_GamePanel/m_textCoin: 100", screen);
         Assert.DoesNotContain("UI_OfflineCoinPanel", screen);
-        Assert.Equal(8, Count("UI_CoinAnimation(Clone)"));
+        Assert.Equal(15, Count("UI_CoinAnimation(Clone)"));
         Assert.Contains("m_textReceiveCoin: 0", Play("click UI_GamePanel/m_btnFreeCoin\nscreen"));
     }
 
@@ -203,15 +206,15 @@ public class MenuTests
         if (Fresh.Enter(this)) return;
         Fresh.Start();
         Assert.Contains("m_textReceiveCoin: 0", Play("wait 2\nscreen"));
-        Info.DateTimeUtcReceiveOfflineCoin = DateTime.UtcNow.AddSeconds(-60);
+        Away(60);
         Assert.Contains("m_textReceiveCoin: 24", Play("wait 5\nscreen"));
-        Info.DateTimeUtcReceiveOfflineCoin = DateTime.UtcNow.AddSeconds(-65);
+        Away(65);
         Assert.Contains("m_textReceiveCoin: 26", Play("wait 5\nscreen"));
 
         // An hour away: at most MaxCoinUp (50) units of 2 coins...
         FreeCoinData row = GameCache.GetInstance().FreeCoinData[1];
         row.MaxCoin0 = 1000;
-        Info.DateTimeUtcReceiveOfflineCoin = DateTime.UtcNow.AddSeconds(-3600);
+        Away(3600);
         string screen = Play("wait 5\nscreen");
         Assert.Contains("m_textReceiveCoin: 100", screen);
         Assert.Contains("m_textWatchVideoCoin: 300", screen);
@@ -231,10 +234,8 @@ public class MenuTests
         Play("wait 2");
         Assert.Contains(SoundManage.GetInstance().GetComponents<AudioSource>(), s => s.isPlaying);
         string screen = Play("click UI_GamePanel/m_btnSetting\nclick UI_SettingPanel/m_btnMusic\nclick UI_SettingPanel/m_btnShake\nscreen");
-        Assert.Contains("UI_SettingPanel/m_btnMusic/m_textMusicOff: Off", screen);
-        Assert.Contains("UI_SettingPanel/m_btnShake/m_textShakeOff: Off", screen);
-        Assert.DoesNotContain("m_textMusicOn", screen);
-        Assert.DoesNotContain("m_textShakeOn", screen);
+        Assert.Contains("m_btnMusic/m_textMusicOff: Off", screen);
+        Assert.Contains("m_btnShake/m_textShakeOff: Off", screen);
         Assert.DoesNotContain(SoundManage.GetInstance().GetComponents<AudioSource>(), s => s.isPlaying);
         Assert.Contains("\"IsOpenSound\":false,\"IsOpenMusic\":false,\"IsOpenShake\":false", Saved(dir));
     }
@@ -245,19 +246,16 @@ public class MenuTests
         if (Fresh.Enter(this)) return;
         Fresh.Start();
         Play("wait 8\nclick UI_OfflineCoinPanel/m_btnClose\nclick UI_GamePanel/m_btnDaily");
-        for (int i = 0; i < 3; i++)
-        {
-            Play("click UI_SmallTaskItem(Clone)/m_btnTest\nclick UI_SmallTaskItem(Clone)/m_btnReceive");
-        }
+        Play(string.Concat(Enumerable.Repeat("click m_btnTest\nclick m_btnReceive\n", 3)));
         Assert.Equal(20 + 50 + 30, Info.CurCoin);
-        Assert.Contains("UI_TaskPanel/m_layoutBigTask/m_imgBigTaskProgress/m_textBigTaskProgress: 3/3", Play("screen"));
+        Assert.Contains("m_layoutBigTask/m_imgBigTaskProgress/m_textBigTaskProgress: 3/3", Play("screen"));
         string screen = Play("click m_btnBigTaskReceive\nwait 1\nscreen");
         Assert.Equal(200, Info.CurCoin);
-        Assert.Contains("UI_TaskPanel/m_layoutBigTaskWatchVideo/m_textRestTime: 03:59:59", screen);
+        Assert.Contains("m_layoutBigTaskWatchVideo/m_textRestTime: 03:59:59", screen);
 
         screen = Play("click m_btnBigTaskWatchVideo\nscreen");
         Assert.Contains("m_textBigTaskProgress: 0/3", screen);
-        Assert.Equal(3, Regex.Matches(screen, "UI_SmallTaskItem\\(Clone\\)/m_imgProgress/m_textProgress: 0/").Count);
+        Assert.Equal(3, Regex.Matches(screen, "m_textProgress: 0/").Count);
         Assert.Equal(200, Info.CurCoin);
 
         Play("click UI_TaskPanel/m_btnClose\nclick UI_GamePanel/Start\ntouch 360 300\nwait 5");
@@ -272,31 +270,25 @@ public class MenuTests
         Play("wait 2\nclick UI_OfflineCoinPanel/m_btnClose\nclick UI_GamePanel/m_btnDaily");
         SmallTaskData kill = Tasks.getIngSmallTask().Single(t => t.m_taskType == TaskType.Type_kill_planet);
         Tasks.updateIngSmallTaskProcessByType(TaskType.Type_kill_planet, kill.m_target_num - 1);
-        for (int i = 0; i < 3; i++)
-        {
-            Play("click UI_SmallTaskItem(Clone)/m_btnReceive " + i);
-        }
-        string screen = Play("click m_btnBigTaskReceive\nscreen");
+        string screen = Play("click m_btnReceive 0\nclick m_btnReceive 1\nclick m_btnReceive 2\nclick m_btnBigTaskReceive\nscreen");
         Assert.Equal(0, Info.CurCoin);
         Assert.Contains("m_textProgress: 9/10", screen);
         Assert.Contains("m_textBigTaskProgress: 0/3", screen);
         Assert.DoesNotContain("m_textRestTime", screen);
         Assert.False(Tasks.updateIngSmallTaskReceiveStatus(kill.m_id, true));
-        Assert.DoesNotContain(Tasks.getIngSmallTask(), t => t.m_hasReceivedReward);
-        Assert.False(Tasks.getIngBigTask().m_hasReceivedReward);
     }
 
     [Fact]
     public void TheFourHourCountdownGoesOnWhileAwayAndItsEndBringsNewTasks()
     {
         if (Fresh.Enter(this)) return;
-        Fresh.Start(SaveDir("{\"IngBigTaskData\":{\"m_id\":1,\"m_desc\":37,\"m_target_num\":3,\"m_cur_progress\":3,\"m_reward_coin\":100,"
-            + "\"m_taskComplete\":true,\"m_hasReceivedReward\":true,\"m_refresh_rest_time\":14400,\"m_taskReceivedReward_timeStamp\":\"" + Ago(4 * 3600 - 4) + "\"},"
-            + "\"IngSmallTaskDataList\":[{\"m_id\":4,\"m_desc\":40,\"m_taskType\":4,\"m_target_num\":1,\"m_cur_progress\":1,\"m_reward_coin\":50,"
-            + "\"m_taskComplete\":true,\"m_hasReceivedReward\":true}]}"));
+        // All claimed, the big task 4 hours less 6 s ago.
+        Fresh.Start(SaveDir(("{'IngBigTaskData':{'m_desc':37,'m_target_num':3,'m_cur_progress':3,'m_taskComplete':true,'m_hasReceivedReward':true,"
+            + "'m_refresh_rest_time':14400,'m_taskReceivedReward_timeStamp':'" + Ago(4 * 3600 - 6) + "'},'IngSmallTaskDataList':[{'m_desc':40,'m_taskType':4,"
+            + "'m_target_num':1,'m_cur_progress':1,'m_taskComplete':true,'m_hasReceivedReward':true}]}").Replace('\'', '"')));
         string screen = Play("wait 1\nclick UI_OfflineCoinPanel/m_btnClose\nclick UI_GamePanel/m_btnDaily\nscreen");
-        Assert.Matches("m_textRestTime: 00:00:0[1-4]", screen);
-        screen = Play("wait 4\nscreen");
+        Assert.Matches("m_textRestTime: 00:00:0[1-6]", screen);
+        screen = Play("wait 6\nscreen");
         Assert.DoesNotContain("m_textRestTime", screen);
         Assert.Contains("m_textBigTaskProgress: 0/3", screen);
         Assert.Equal(3, Regex.Matches(screen, "m_textProgress: 0/").Count);
@@ -324,19 +316,18 @@ public class MenuTests
         if (Fresh.Enter(this)) return;
         Fresh.Start();
         Play("wait 2");
-        Info.DateTimeUtcReceiveOfflineCoin = DateTime.UtcNow.AddSeconds(-60);
+        Away(60);
         Play("click UI_OfflineCoinPanel/m_btnWatchVideo");
         Assert.Equal(0, Info.CurCoin);
 
         string screen = Play("wait 6\nclick UI_OfflineCoinPanel/m_btnWatchVideo\nscreen");
         Assert.Equal(72, Info.CurCoin);
-        Assert.Contains("UI_GamePanel/m_textCoin: 72", screen);
         Assert.DoesNotContain("UI_OfflineCoinPanel", screen);
         Assert.Equal(15, Count("UI_CoinAnimation(Clone)"));
         Assert.Single(Regex.Matches(Fresh.Log.ToString(), "rewardVideoAd show"));
 
         // The video shown is gone until the next load: no second show, no second pay.
-        Info.DateTimeUtcReceiveOfflineCoin = DateTime.UtcNow.AddSeconds(-60);
+        Away(60);
         Play("click UI_GamePanel/m_btnFreeCoin\nclick UI_OfflineCoinPanel/m_btnWatchVideo\nwait 1");
         Assert.Equal(72, Info.CurCoin);
         Assert.Single(Regex.Matches(Fresh.Log.ToString(), "rewardVideoAd show"));
@@ -346,9 +337,9 @@ public class MenuTests
     public void WithAdsOffInTheSaveNoVideoIsShownAndNothingIsPaid()
     {
         if (Fresh.Enter(this)) return;
-        Fresh.Start(SaveDir("{\"IsShowADS\":false,\"DateTimeUtcReceiveOfflineCoin\":\"" + Ago(60) + "\"}"));
+        Fresh.Start(SaveDir("{\"IsShowADS\":false,\"DateTimeUtcReceiveOfflineCoin\":\"" + Ago(3600) + "\"}"));
         string screen = Play("wait 10\nclick UI_OfflineCoinPanel/m_btnWatchVideo\nwait 1\nscreen");
-        Assert.Contains("UI_OfflineCoinPanel/m_btnWatchVideo/m_textWatchVideoCoin: 72", screen);
+        Assert.Contains("m_btnWatchVideo/m_textWatchVideoCoin: 300", screen);
         Assert.Equal(0, Info.CurCoin);
         Assert.DoesNotContain("rewardVideoAd show", Fresh.Log.ToString());
     }

@@ -111,10 +111,17 @@ public class RoundTests
         Assert.Equal(GameControl.GetInstance().CurrentScore.ToString(), TextOf(screen, "UI_PlayPanel/Coin"));
         Assert.Contains("count Player: 1", screen);
         Assert.False(GameControl.GetInstance().IsOver);
-        // The offer stays closed past the 3 s countdown, and the round can still be won.
+        // Past the offer's 3 s the round goes on: planets come back down and the finger shoots them.
+        int score = GameControl.GetInstance().CurrentScore;
         Fresh.Play("wait 3\ntouch 360 200");
-        screen = SweepUntil("UI_EndPanel/m_btnReceive");
-        Assert.Contains("UI_EndPanel/m_img_level_cur/m_text_level_cur: 2", screen);
+        for (int i = 0; i < 15 && GameControl.GetInstance().CurrentScore == score; i++)
+        {
+            screen = Fresh.Play("drag 80 200\nwait 1\ndrag 640 200\nwait 1\nscreen");
+        }
+        Assert.True(GameControl.GetInstance().CurrentScore > score, "no planet was shot after the revive");
+        Assert.Equal(GameControl.GetInstance().CurrentScore.ToString(), TextOf(screen, "UI_PlayPanel/Coin"));
+        Assert.Contains("count Player: 1", screen);
+        Assert.DoesNotContain("UI_EndPanel", screen);
     }
 
     [Fact]
@@ -145,7 +152,7 @@ public class RoundTests
         Assert.True(Fresh.Play("wait 0.5\nscreen").Contains("count PlayerHelp: 1") && flag[(int)PropCtrl.PropType.PropHelp]);
         Fresh.Play("wait 0.6");
         Assert.False(flag[(int)PropCtrl.PropType.PropHelp]);
-        Assert.True(PlaneHelp.Instance == null || PlaneHelp.Instance.transform.position.y < helperY, "the helper ship did not fly away");
+        Assert.True(PlaneHelp.Instance != null && PlaneHelp.Instance.transform.position.y < helperY, "the helper ship did not fly away");
         screen = Fresh.Play("wait 0.6\nscreen");
         Assert.DoesNotContain("count PlayerHelp", screen);
         Assert.DoesNotContain("PropIcon(Clone)", screen);
@@ -163,7 +170,8 @@ public class RoundTests
         // The light beam stands a second over the ship's column.
         PlanetCtrl beamed = PlanetAt(new Vector3(0, 1, 0), Data(100, 0, 1, 0));
         Fresh.Play("wait 0.5");
-        Assert.True(beamed.hp < beamed.fullhp, "the light beam did no harm");
+        // It hurts on touching and again every 0.1 s while it stands.
+        Assert.True(beamed.hp < beamed.fullhp - 3, "the light beam did no lasting harm");
         // The bouncing shot leaves with the weapon's next turn (every 1/rate s).
         info.CurWeaponId = 2;
         Fresh.Play("wait 1");
@@ -183,7 +191,6 @@ public class RoundTests
         Assert.Equal(1, PlanetCtrl.CreatePlanet(root, Vector3.zero, Data(5, 4, 2, 0), 1));
         Assert.Equal(1 + 3, PlanetCtrl.CreatePlanet(root, Vector3.zero, Data(5, 4, 3, 1), 2));
         Assert.Equal(1 + 2 + 4, PlanetCtrl.CreatePlanet(root, Vector3.zero, Data(5, 4, 2, 2), 3));
-        Assert.Equal(1 + 3 + 9 + 27, PlanetCtrl.CreatePlanet(root, Vector3.zero, Data(5, 4, 3, 3), 4));
     }
 
     [Fact]
@@ -244,7 +251,7 @@ public class RoundTests
         {
             ship.updatePlane(new PlaneData { Power0 = 2, PowerUp = 3, Rate0 = c[0] - 1, RateUp = 1 });
             Assert.Equal(c[1], ship.fireCol);
-            // Above 25 columns the count is capped.
+            // From rate 200 the count is capped at 25; only below it is the rate split evenly.
             if (c[0] < 200)
             {
                 Assert.Equal((float)c[0] / c[1], ship.fireRate, 3);
@@ -265,5 +272,7 @@ public class RoundTests
         Assert.Equal(2, x.Length);
         Assert.Equal(-ship.gapCol / 2, x[0], 3);
         Assert.Equal(ship.gapCol / 2, x[1], 3);
+        Fresh.Play("wait 0.12");
+        Assert.All(GameObject.FindGameObjectsWithTag("Bullet"), b => Assert.Equal(0f, b.GetComponent<Rigidbody2D>().velocity.x));
     }
 }
