@@ -209,6 +209,11 @@ public class ADSBannerUnion : BaseBanner
 
     void Update()
     {
+        // With SDK use switched off, as in Start, no banner is requested or shown.
+        if (ConstData.IsUseSDK == false)
+        {
+            return;
+        }
         ShowBannerTime += Time.deltaTime;
         // Every 30 seconds it requests again if nothing is showable. Separately, ShowBanner is
         // called on every frame in which bannerCanShow returns true.

@@ -8,11 +8,7 @@ using HS.Base;
 public class ADSBannerYoMob : BaseBanner 
 {
     public static string slotId = "YOUR_BANNER_SLOT_ID";
-    /// <summary>
-    /// Static initializers run before the first instance is built, so GameCache.GetInstance() runs
-    /// before Awake.
-    /// </summary>
-    private static string object_name = GameCache.GetInstance().gameObject.name;
+    private static string object_name = "S_GameCache";
 
     #region Fun
     public static ADSBannerYoMob Instance = null;

@@ -93,7 +93,7 @@ public class ADSInsterstitialUnion : BaseInterstitial
     public override void RemoveInterstitial()//移除插屏
     {
         base.RemoveInterstitial();
-        if (mBannerAd == null)
+        if (mIntersititialAd == null)
         {
             Debug.LogError("请先加载插屏广告");
             return;

@@ -8,7 +8,7 @@ using HS.Base;
 public class ADSInsterstitialYoMob : BaseInterstitial 
 {
     private static string slotId = "YOUR_INTERSTITIAL_SLOT_ID";
-    private static string object_name = GameCache.GetInstance().gameObject.name;
+    private static string object_name = "S_GameCache";
     
     
 	

@@ -362,9 +362,8 @@ public class ADSVideoUnion : BaseVideo
     private void actionForSdkRewardDidGiven(string placeId, string msg)
     {
         Debug.Log("===> actionForSdkRewardDidGiven Callback at: " + placeId);
-        // The reward is reported before the close, so the base handlers see it first.
+        // The reward is reported here; the close follows on its own callback.
         VideoRewarded();
-        VideoClose();
     }
 
 

@@ -8,10 +8,7 @@ using HS.Base;
 public class ADSVideoYoMob : BaseVideo 
 {
     public static ADSVideoYoMob Instance = null;
-    /// <summary>
-    /// As in the banner, this runs during static initialization, before Awake.
-    /// </summary>
-    private static string object_name = GameCache.GetInstance().gameObject.name;
+    private static string object_name = "S_GameCache";
     private static string slotId = "YOUR_REWARD_VIDEO_SLOT_ID";
     #region Fun
     void Awake()

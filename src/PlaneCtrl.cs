@@ -115,12 +115,14 @@ public class PlaneCtrl : MonoBehaviour
 
             fireRate = (float)rate / fireCol;
 
-            // The column count is capped at 25, but fireRate was already divided by the uncapped
-            // count, so above the cap the total output drops.
+            // The column count is capped at 25, and the rate is split again over the capped
+            // count, so the total output stays at rate.
             if (fireCol > 25)
             {
 
                 fireCol = 25;
+
+                fireRate = (float)rate / fireCol;
 
             }
         }

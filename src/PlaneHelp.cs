@@ -68,8 +68,12 @@ public class PlaneHelp : MonoBehaviour
 
     void Update()
     {
-        // Update shares nextFire with FixedUpdate, so whichever runs first claims each interval;
-        // Update fires a single shot even without touch.
+        // Update shares nextFire with FixedUpdate, so it fires only what FixedUpdate would: a
+        // single-column shot while the game runs and the finger is down.
+        if (!GameControl.GetInstance().IsRunning || !PlaneCtrl.Instance.isTouch || PlaneCtrl.Instance.fireCol > 1)
+        {
+            return;
+        }
         float curTime = Time.time;
         if (curTime > nextFire)
         {

@@ -217,7 +217,7 @@ public class PlanetCtrl : MonoBehaviour
                 }
             }
         }
-        else if (collision.tag == "WeaponLight")
+        else if (collision.tag == "WeaponLight" && hp > 0)
         {
             if (GameControl.GetInstance().PropFlag[(int)PropCtrl.PropType.PropLater]) { isSlowing = true; }
             else { isSlowing = false; }
@@ -270,7 +270,8 @@ public class PlanetCtrl : MonoBehaviour
                 {
                     MapManager.Instance._ajo.Call("vibrate", 100);
                 }
-                GetComponent<AudioSource>().Play();
+                // Played apart from the planet, which is destroyed at the frame's end.
+                AudioSource.PlayClipAtPoint(GetComponent<AudioSource>().clip, transform.position);
                 GameObject.Destroy(gameObject);
             }
             else
@@ -319,7 +320,8 @@ public class PlanetCtrl : MonoBehaviour
                 resetPosition();
             }
         }
-        else
+        // A planet already killed this step (destroyed at the frame's end) takes no more hits.
+        else if (hp > 0)
         {
             float bulletpower = PlaneCtrl.Instance.power;
             if (GameControl.GetInstance().PropFlag[(int)PropCtrl.PropType.PropDouble])
@@ -373,7 +375,8 @@ public class PlanetCtrl : MonoBehaviour
                 {
                     Handheld.Vibrate();
                 }
-                GetComponent<AudioSource>().Play();
+                // Played apart from the planet, which is destroyed at the frame's end.
+                AudioSource.PlayClipAtPoint(GetComponent<AudioSource>().clip, transform.position);
                 GameObject.Destroy(gameObject);
             }
             else
@@ -392,7 +395,7 @@ public class PlanetCtrl : MonoBehaviour
                 sequence.Play();
                 if (collision.tag == "Bullet")
                 {
-                    collision.GetComponent<AudioSource>().Play();
+                    AudioSource.PlayClipAtPoint(collision.GetComponent<AudioSource>().clip, collision.transform.position);
                 }
                 if (collision.tag == "WeaponStop")
                 {

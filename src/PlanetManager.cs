@@ -117,11 +117,12 @@ public class PlanetManager : MonoBehaviour
     {
         if (GameControl.GetInstance().IsRunning && !GameControl.GetInstance().IsOver && !GameControl.GetInstance().IsPass)
         {
-            // Caps live planets at 20 by tag; at the cap CreateFlag keeps its last value.
+            // Caps live planets at 20 by tag; at the cap nothing is created.
             int planetCount = GameObject.FindGameObjectsWithTag("Planet").Length;
             int maxNum = 20;
             if (planetCount >= maxNum)
             {
+                CreateFlag = false;
                 return;
             }
             CreateFlag = true;
@@ -173,18 +174,18 @@ public class PlanetManager : MonoBehaviour
 
         int total = GameControl.GetInstance().totalPlanet;
 
-        // Wave limits are cumulative: 30%, then 60%, then 100% of totalPlanet; with 10 planets, 3,
-        // 6 and 10. After three waves nothing more spawns.
+        // Wave limits are cumulative: 30% (at least 1), then 60% (at least 2), then 100% of
+        // totalPlanet; with 10 planets, 3, 6 and 10. After three waves nothing more spawns.
         if (IsOutTimes < 1)
         {
-            if (IsOutCount >= (int)(total * 0.3f))
+            if (IsOutCount >= Mathf.Max(1, (int)(total * 0.3f)))
             {
                 return;
             }
         }
         else if (IsOutTimes < 2)
         {
-            if (IsOutCount >= (int)(total * 0.6f))
+            if (IsOutCount >= Mathf.Max(2, (int)(total * 0.6f)))
             {
                 return;
             }

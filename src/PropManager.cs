@@ -90,6 +90,7 @@ public class PropManager : MonoBehaviour
             int maxNum = 3;
             if (planetCount >= maxNum)
             {
+                CreateFlag = false;
                 return;
             }
             CreateFlag = true;

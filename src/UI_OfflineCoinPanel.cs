@@ -145,9 +145,9 @@ public class UI_OfflineCoinPanel : UIPanel
         int m_coin_1 = GameAccountCahche.GetInstance().GameCacheInfo.getCurCoinOffilineValue();
 
 
-        // Convert.ToInt32 rounds to the nearest whole number, so 12.5 units can become 12 or 13
-        // (banker's rounding). The unit count is capped at MaxCoinUp.
-        m_coin_normal = m_coin_1 * Math.Min(Convert.ToInt32(totalSeconds / 5), m_data.MaxCoinUp);
+        // Only full 5-second units count, so 12.9 units are 12. The unit count is capped at
+        // MaxCoinUp.
+        m_coin_normal = m_coin_1 * Math.Min((int)(totalSeconds / 5), m_data.MaxCoinUp);
         m_coin_watchVideo = m_coin_normal * m_watchVideo_multiple;
 
         // A second cap on the total coins: MaxCoinUp times the offline level, plus MaxCoin0. The

@@ -27,6 +27,7 @@ public class UI_TaskPanel:UIPanel
     [SerializeField] private Transform m_scrollViewContent;
 
     private BigTaskData m_ingBigTask;
+    private Color m_progressColor;
 
     [SerializeField] private Image m_imgCoinIcon;
 
@@ -60,6 +61,12 @@ public class UI_TaskPanel:UIPanel
             mPrivateData = value;
         }
     }
+    void Awake()
+    {
+        // The prefab's colour, restored when progress falls back to half or less.
+        m_progressColor = m_textBigTaskProgress.color;
+    }
+
     protected override void InitUI(IUIData uiData = null)
     {
         mData = uiData as UI_TaskData ?? new UI_TaskData();
@@ -96,6 +103,10 @@ public class UI_TaskPanel:UIPanel
         if (m_imgBigTaskProgress.fillAmount>0.5f)
         {
             m_textBigTaskProgress.color=new Color(45f/255f,101f/255f,99f/255f);
+        }
+        else
+        {
+            m_textBigTaskProgress.color = m_progressColor;
         }
         m_textCoin.text = string.Format("+{0}", m_ingBigTask.m_reward_coin);
         m_textDesc.text = SystemLanguage.Instance.GetDescribe(m_ingBigTask.m_desc);

@@ -16,9 +16,8 @@ public class WeaponStop : MonoBehaviour
         moveDirection = new Vector3(UnityEngine.Random.Range(-50, 50), 100, 0f);
         moveDirection.Normalize();
         this.GetComponent<Rigidbody2D>().velocity = moveDirection * speed;
-        // The unit direction vector is written as Euler angles, so the rotation stays under one
-        // degree.
-        this.transform.eulerAngles = moveDirection;
+        // Turned about z to face the heading (the sprite points up).
+        this.transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(moveDirection.y, moveDirection.x) * Mathf.Rad2Deg - 90);
     }
 
     public void Fire(int power)
@@ -29,7 +28,7 @@ public class WeaponStop : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        this.transform.eulerAngles = moveDirection;
+        this.transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(moveDirection.y, moveDirection.x) * Mathf.Rad2Deg - 90);
     }
 
     void OnTriggerEnter2D(Collider2D collision)
@@ -40,15 +39,15 @@ public class WeaponStop : MonoBehaviour
         {
             if (collision.name == "B_lf")
             {
-                // Plain negation, unlike PropCtrl, so a repeated trigger on the same wall flips it
+                // Always away from the wall, as in PropCtrl, so a repeated trigger cannot flip it
                 // back.
-                moveDirection.x = -moveDirection.x;
+                moveDirection.x = Mathf.Abs(moveDirection.x);
                 this.GetComponent<Rigidbody2D>().velocity = moveDirection * speed;
 
             }
             else if (collision.name == "B_rt")
             {
-                moveDirection.x = -moveDirection.x;
+                moveDirection.x = -Mathf.Abs(moveDirection.x);
                 this.GetComponent<Rigidbody2D>().velocity = moveDirection * speed;
             }
             else if (collision.name == "B_up")

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -263,7 +264,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void ClaimsBelowTheirTargetAreRefused()
+    public void ClaimsBelowTheirTargetAreRefusedAndAcceptedAtIt()
     {
         if (Fresh.Enter(this)) return;
         Fresh.Start();
@@ -276,16 +277,26 @@ public class MenuTests
         Assert.Contains("m_textBigTaskProgress: 0/3", screen);
         Assert.DoesNotContain("m_textRestTime", screen);
         Assert.False(Tasks.updateIngSmallTaskReceiveStatus(kill.m_id, true));
+        Assert.False(Tasks.updateIngBigTaskReceiveStatus(true));
+        Tasks.updateIngBigTask(3);
+        Assert.True(Tasks.updateIngBigTaskReceiveStatus(true));
+    }
+
+    /// <summary>
+    /// A save whose tasks are all claimed, the big one that long ago.
+    /// </summary>
+    static string AllClaimed(double seconds)
+    {
+        return SaveDir(("{'IngBigTaskData':{'m_desc':37,'m_target_num':3,'m_cur_progress':3,'m_taskComplete':true,'m_hasReceivedReward':true,"
+            + "'m_refresh_rest_time':14400,'m_taskReceivedReward_timeStamp':'" + Ago(seconds) + "'},'IngSmallTaskDataList':[{'m_desc':40,'m_taskType':4,"
+            + "'m_target_num':1,'m_cur_progress':1,'m_taskComplete':true,'m_hasReceivedReward':true}]}").Replace('\'', '"'));
     }
 
     [Fact]
     public void TheFourHourCountdownGoesOnWhileAwayAndItsEndBringsNewTasks()
     {
         if (Fresh.Enter(this)) return;
-        // All claimed, the big task 4 hours less 6 s ago.
-        Fresh.Start(SaveDir(("{'IngBigTaskData':{'m_desc':37,'m_target_num':3,'m_cur_progress':3,'m_taskComplete':true,'m_hasReceivedReward':true,"
-            + "'m_refresh_rest_time':14400,'m_taskReceivedReward_timeStamp':'" + Ago(4 * 3600 - 6) + "'},'IngSmallTaskDataList':[{'m_desc':40,'m_taskType':4,"
-            + "'m_target_num':1,'m_cur_progress':1,'m_taskComplete':true,'m_hasReceivedReward':true}]}").Replace('\'', '"')));
+        Fresh.Start(AllClaimed(4 * 3600 - 6));
         string screen = Play("wait 1\nclick UI_OfflineCoinPanel/m_btnClose\nclick UI_GamePanel/m_btnDaily\nscreen");
         Assert.Matches("m_textRestTime: 00:00:0[1-6]", screen);
         screen = Play("wait 6\nscreen");
@@ -293,6 +304,43 @@ public class MenuTests
         Assert.Contains("m_textBigTaskProgress: 0/3", screen);
         Assert.Equal(3, Regex.Matches(screen, "m_textProgress: 0/").Count);
         Assert.Equal(3, Tasks.getIngSmallTask().Count(t => !t.m_hasReceivedReward));
+    }
+
+    [Fact]
+    public void ACountdownEndedWhileTheGameWasClosedBringsNewTasksAtStart()
+    {
+        if (Fresh.Enter(this)) return;
+        Fresh.Start(AllClaimed(4 * 3600 + 60));
+        Play("wait 2\nclick UI_OfflineCoinPanel/m_btnClose\nclick UI_GamePanel/Start\ntouch 360 300\nwait 5");
+        Assert.False(Tasks.getIngBigTask().m_hasReceivedReward);
+        Assert.Equal(3, Tasks.getIngSmallTask().Count(t => !t.m_hasReceivedReward));
+        Assert.True(Tasks.getIngSmallTask().Single(t => t.m_taskType == TaskType.Type_total_damage).m_cur_progress > 0);
+    }
+
+    [Fact]
+    public void NewTasksDrawAnyConfiguredRowAsManyAsTheNewBigTaskAsks()
+    {
+        if (Fresh.Enter(this)) return;
+        string dir = Fresh.NewFolder();
+        Directory.CreateDirectory(Path.Combine(dir, "DownLoad/LocalData/Config"));
+        File.WriteAllText(Path.Combine(dir, "DownLoad/LocalData/Config/DailyTask.json"), "[{'id': 1, 'Type': 1, 'desc': 37, 'target_num': 2, 'reward_coin': 100},"
+            + "{'id': 5, 'Type': 1, 'desc': 37, 'target_num': 3, 'reward_coin': 100}, {'id': 2, 'Type': 2, 'desc': 38, 'target_num': 10, 'reward_coin': 20},"
+            + "{'id': 6, 'Type': 2, 'desc': 38, 'target_num': 20, 'reward_coin': 40}, {'id': 3, 'Type': 3, 'desc': 39, 'target_num': 90, 'reward_coin': 30},"
+            + "{'id': 4, 'Type': 4, 'desc': 40, 'target_num': 1, 'reward_coin': 50}]".Replace('\'', '"'));
+        Fresh.Start(dir);
+        Play("wait 2");
+        HashSet<int> drawn = new HashSet<int>();
+        HashSet<int> targets = new HashSet<int>();
+        for (int i = 0; i < 10; i++)
+        {
+            Tasks.recreateTask();
+            targets.Add(Tasks.getIngBigTask().m_target_num);
+            Assert.Equal(Tasks.getIngBigTask().m_target_num, Tasks.getIngSmallTask().Count);
+            drawn.UnionWith(Tasks.getIngSmallTask().Select(t => t.m_id));
+        }
+        Assert.Equal(2, targets.Count);
+        Assert.Contains(2, drawn);
+        Assert.Contains(6, drawn);
     }
 
     [Fact]

@@ -159,6 +159,45 @@ public class RoundTests
     }
 
     [Fact]
+    public void TheHelperShipFiresOnlyWhileTheFingerIsDown()
+    {
+        if (Fresh.Enter(this)) return;
+        Fresh.Start();
+        Fresh.Play(Menu + "\nclick UI_GamePanel/Start\nwait 0.5");
+        PropCtrl.CreateProp(MapManager.Instance.GameRoot.transform, PlaneCtrl.Instance.transform.position + new Vector3(0, 0.6f, 0), GameCache.GetInstance().PropData[(int)PropCtrl.PropType.PropHelp]);
+        string screen = Fresh.Play("wait 1\nscreen");
+        Assert.Contains("count PlayerHelp: 1", screen);
+        Assert.DoesNotContain("count Bullet", screen);
+        Assert.Contains("count Bullet", Fresh.Play("touch 360 200\nwait 0.2\nscreen"));
+    }
+
+    [Fact]
+    public void NoPlanetIsCreatedPast20LiveOnesNorAPropPast3()
+    {
+        if (Fresh.Enter(this)) return;
+        Fresh.Start();
+        Fresh.Play(Menu);
+        GameAccountCahche.GetInstance().GameCacheInfo.CurLevel = 3;
+        Fresh.Play("click UI_GamePanel/Start");
+        // Every wave open: only the caps hold spawning back.
+        PlanetManager.Instance.IsOutTimes = 2;
+        Transform root = MapManager.Instance.GameRoot.transform;
+        while (GameObject.FindGameObjectsWithTag("Planet").Length < 20)
+        {
+            PlanetAt(new Vector3(2, 2, 0), Data(100, 0, 1, 0));
+        }
+        while (GameObject.FindGameObjectsWithTag("Prop").Length < 3)
+        {
+            PropCtrl.CreateProp(root, new Vector3(-2, 3, 0), GameCache.GetInstance().PropData[1]);
+        }
+        int planets = PlanetManager.Instance.IsOutCount;
+        Fresh.Play("wait 3");
+        Assert.False(GameControl.GetInstance().IsOver);
+        Assert.Equal(planets, PlanetManager.Instance.IsOutCount);
+        Assert.Equal(3, GameObject.FindGameObjectsWithTag("Prop").Length);
+    }
+
+    [Fact]
     public void EachSpecialWeaponHurtsPlanetsWithoutTheFinger()
     {
         if (Fresh.Enter(this)) return;
@@ -237,6 +276,12 @@ public class RoundTests
         waves.nextRound();
         spawn();
         Assert.Equal(20, waves.IsOutCount);
+        // Two planets: one a wave, the first at once.
+        waves.CreatePlanet(new LevelData { Planet = "1", Num1 = 2, Num2 = 3 }, map.GameRoot.transform, map.PlanetPosL, map.PlanetPosR);
+        Assert.Equal(1, waves.IsOutCount);
+        waves.nextRound();
+        spawn();
+        Assert.Equal(2, waves.IsOutCount);
     }
 
     [Fact]
@@ -251,11 +296,8 @@ public class RoundTests
         {
             ship.updatePlane(new PlaneData { Power0 = 2, PowerUp = 3, Rate0 = c[0] - 1, RateUp = 1 });
             Assert.Equal(c[1], ship.fireCol);
-            // From rate 200 the count is capped at 25; only below it is the rate split evenly.
-            if (c[0] < 200)
-            {
-                Assert.Equal((float)c[0] / c[1], ship.fireRate, 3);
-            }
+            // From rate 200 the count is capped at 25; the rate is split evenly over the columns.
+            Assert.Equal((float)c[0] / c[1], ship.fireRate, 3);
             Assert.Equal(5, ship.power);
         }
         // Rate and power never drop below 1.

@@ -114,13 +114,13 @@ namespace DailyTask
                 var arrays = m_smallTaskConfigDic[(TaskType)type];
                 var ran_one = UnityEngine.Random.Range(0, arrays.Count);
                 var smallTask = new SmallTaskData();
-                smallTask.m_id = arrays[0].id;
-                smallTask.m_desc = arrays[0].desc;
-                smallTask.m_taskType = (TaskType)arrays[0].Type;
-                smallTask.m_target_num = arrays[0].target_num;
+                smallTask.m_id = arrays[ran_one].id;
+                smallTask.m_desc = arrays[ran_one].desc;
+                smallTask.m_taskType = (TaskType)arrays[ran_one].Type;
+                smallTask.m_target_num = arrays[ran_one].target_num;
                 smallTask.m_cur_progress = 0;
-                smallTask.m_reward_coin = arrays[0].reward_coin;
-                smallTask.m_target_type = arrays[0].target_type;
+                smallTask.m_reward_coin = arrays[ran_one].reward_coin;
+                smallTask.m_target_type = arrays[ran_one].target_type;
                 smallTask.m_taskComplete = false;
                 smallTask.m_hasReceivedReward = false;
                 m_ingSmallTaskList.Add(smallTask);
@@ -233,11 +233,13 @@ namespace DailyTask
                 {
                     // Subtracts the wall-clock time since the claim. For example, 14400 seconds
                     // remaining and a claim 3600 seconds ago leaves 10800; anything at or over the
-                    // remainder clamps to 0.
+                    // remainder clamps to 0 and recreates the tasks.
                     var total_seconds=(DateTime.UtcNow-mInstance.m_ingBigTask.m_taskReceivedReward_timeStamp).TotalSeconds;
                     if(total_seconds>=mInstance.m_ingBigTask.m_refresh_rest_time)
                     {
                         mInstance.m_ingBigTask.m_refresh_rest_time=0;
+                        // The countdown ended while the game was closed: new tasks are due now.
+                        mInstance.recreateTask();
                     }
                     else
                     {
@@ -251,13 +253,13 @@ namespace DailyTask
         }
 
         /// <summary>
-        /// Small tasks are rolled before the big task is replaced, so their count follows the
-        /// previous big task's m_target_num.
+        /// The big task is replaced before the small tasks are rolled, so their count follows the
+        /// new big task's m_target_num.
         /// </summary>
         public void recreateTask()
         {
-            random3SmallTask(false);
             random1BigTask(false);
+            random3SmallTask(false);
             MsgMgr.SendMessage(UIEventID.ReCreateTask);
         }
 
@@ -314,13 +316,14 @@ namespace DailyTask
                             return false;
                         }
                     }
+                    bool claimedBefore = item.m_hasReceivedReward;
                     item.m_hasReceivedReward = receiveStatus;
                     recordUseAnimalActor = true;
                     GameAccountCahche.GetInstance().GameCacheInfo.IngSmallTaskDataList = m_ingSmallTaskList;
                     MsgMgr.SendMessage(UIEventID.UpdateSmallTask, id);
-                    if (receiveStatus)
+                    if (receiveStatus && !claimedBefore)
                     {
-                        // Each claimed small task counts as one step of big-task progress.
+                        // Each claimed small task counts once as one step of big-task progress.
                         updateIngBigTask(1);
                     }
                     break;
@@ -383,6 +386,7 @@ namespace DailyTask
                     }
                 }
                 m_ingBigTask.m_hasReceivedReward = receiveStatus;
+                result = true;
                 if (receiveStatus)
                 {
                     // Claiming stamps the time and restarts the 14400-second refresh countdown,

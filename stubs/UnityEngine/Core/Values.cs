@@ -137,7 +137,9 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Rad2Deg = (float)(180 / Math.PI);
         public static float Abs(float f) { return Math.Abs(f); }
+        public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static int Abs(int value) { return Math.Abs(value); }
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static int Min(int a, int b) { return a < b ? a : b; }

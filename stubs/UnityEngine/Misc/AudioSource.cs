@@ -24,5 +24,10 @@ namespace UnityEngine
         {
             m_Playing = false;
         }
+
+        /// <summary>Unity plays the clip on an object of its own; blank clips have no length, so none stays.</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+        }
     }
 }
