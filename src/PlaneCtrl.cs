@@ -113,18 +113,16 @@ public class PlaneCtrl : MonoBehaviour
             // (20+8)/8 = 3 columns at 20/3 ≈ 6.67 shots per second each.
             fireCol = (rate + maxRate) / maxRate;
 
-            fireRate = (float)rate / fireCol;
-
-            // The column count is capped at 25, and the rate is split again over the capped
-            // count, so the total output stays at rate.
+            // The column count is capped at 25 before the rate is split over it, so the total
+            // output stays at rate.
             if (fireCol > 25)
             {
 
                 fireCol = 25;
 
-                fireRate = (float)rate / fireCol;
-
             }
+
+            fireRate = (float)rate / fireCol;
         }
 
         else
