@@ -10,7 +10,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The menu's panels (issue 7): ship, weapon and coin upgrades, offline coins, settings, daily tasks,
+/// The menu's panels: ship, weapon and coin upgrades, offline coins, settings, daily tasks,
 /// flying coins and rewarded videos.
 /// </summary>
 public class MenuTests

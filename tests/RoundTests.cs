@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// A round (issue 6): passing a level, game over and revive, props, the special weapons, and the
+/// A round: passing a level, game over and revive, props, the special weapons, and the
 /// rules they rest on: planet split counts, wave limits and fire columns.
 /// </summary>
 public class RoundTests
