@@ -4,14 +4,14 @@ using UnityEngine;
 using HS;
 
 /// <summary>
-/// Queue entry for one prop; the planet-named fields hold the prop id and an unused count.
+/// Queue entry for one prop; propNum is unused.
 /// </summary>
 public class PropQueue
 {
 
     public int pid;
-    public string planetId;  //星球ID
-    public int planetNum;   //星球个数
+    public string propId;
+    public int propNum;
 }
 
 
@@ -64,15 +64,15 @@ public class PropManager : MonoBehaviour
             {
                 PropQueue pq = new PropQueue();
                 pq.pid = i * 1000 + j;
-                pq.planetId = lv[i];
-                pq.planetNum = -1;
+                pq.propId = lv[i];
+                pq.propNum = -1;
                 propList.Add(pq);
             }
             TotalCount += r;
         }
 
         // Runs one immediate attempt; it is still subject to the wave limit.
-        CreatePlanetOne();
+        CreatePropOne();
     }
 
     void ResetTime()
@@ -86,9 +86,9 @@ public class PropManager : MonoBehaviour
         if (GameControl.GetInstance().IsRunning && !GameControl.GetInstance().IsOver && !GameControl.GetInstance().IsPass)
         {
             // At most 3 live props by tag.
-            int planetCount = GameObject.FindGameObjectsWithTag("Prop").Length;
+            int propCount = GameObject.FindGameObjectsWithTag("Prop").Length;
             int maxNum = 3;
-            if (planetCount >= maxNum)
+            if (propCount >= maxNum)
             {
                 CreateFlag = false;
                 return;
@@ -130,11 +130,11 @@ public class PropManager : MonoBehaviour
         }
         if (Flag)
         {
-            CreatePlanetOne();
+            CreatePropOne();
         }
     }
 
-    public void CreatePlanetOne()
+    public void CreatePropOne()
     {
         if (propList.Count <= 0)
             return;
@@ -176,12 +176,12 @@ public class PropManager : MonoBehaviour
             int idx = (beginIndex + i) % propList.Count;
             PropQueue pq = propList[idx];
 
-            PropData data = GameCache.GetInstance().PropData[int.Parse(pq.planetId)];
+            PropData data = GameCache.GetInstance().PropData[int.Parse(pq.propId)];
 
-            Vector3 PlanetStart = PlanetPosL.transform.position;
-            PlanetStart.x = UnityEngine.Random.Range(PlanetPosL.transform.position.x, PlanetPosR.transform.position.x);
-            PlanetStart.y = PlanetStart.y + UnityEngine.Random.Range(0f, 2f);
-            PropCtrl.CreateProp(PropParent, PlanetStart, data);
+            Vector3 PropStart = PlanetPosL.transform.position;
+            PropStart.x = UnityEngine.Random.Range(PlanetPosL.transform.position.x, PlanetPosR.transform.position.x);
+            PropStart.y = PropStart.y + UnityEngine.Random.Range(0f, 2f);
+            PropCtrl.CreateProp(PropParent, PropStart, data);
             IsOutCount++;
             propList.Remove(pq);
             break;
