@@ -73,9 +73,9 @@ public class GameCacheInfo
         {
             int weaponId = o.Key;
             bool isExist = false;
-            foreach (WeaponLevelUpData _temp in WeaponLevelUpDataList)
+            foreach (WeaponLevelUpData entry in WeaponLevelUpDataList)
             {
-                if (_temp.weaponId == weaponId)
+                if (entry.weaponId == weaponId)
                 {
                     isExist = true; 
                     break;
@@ -100,12 +100,12 @@ public class GameCacheInfo
     public void updateWeaponLevelUpList()
     {
  
-        foreach (WeaponLevelUpData _temp in WeaponLevelUpDataList)
+        foreach (WeaponLevelUpData entry in WeaponLevelUpDataList)
         {
-            if (_temp.weaponId == GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponId)
+            if (entry.weaponId == GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponId)
             {
-                _temp.weaponRateLevel = GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponRateLevel;
-                _temp.weaponPowerLevel = GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponPowerLevel;
+                entry.weaponRateLevel = GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponRateLevel;
+                entry.weaponPowerLevel = GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponPowerLevel;
             }
         }
     }

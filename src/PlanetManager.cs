@@ -36,21 +36,21 @@ public class PlanetManager : MonoBehaviour
             int id = Convert.ToInt32(msg.Params[0]);
             for (int i = 0; i < planetList.Count; i++)
             {
-                PlanetQueue temp = planetList[i];
-                if (id == temp.pid)
+                PlanetQueue entry = planetList[i];
+                if (id == entry.pid)
                 {
                     // planetNum is -1 while an entry is unspawned, so a destroy message for it
                     // only clamps it to 0 and removes it.
-                    if (temp.planetNum > 0)
+                    if (entry.planetNum > 0)
                     {
-                        temp.planetNum -= 1;
+                        entry.planetNum -= 1;
                     }
-                    if (temp.planetNum <= 0)
+                    if (entry.planetNum <= 0)
                     {
-                        temp.planetNum = 0;
+                        entry.planetNum = 0;
                         // Removing inside the for loop is fine only because of the break right
                         // after it.
-                        planetList.Remove(temp);
+                        planetList.Remove(entry);
                         GameControl.GetInstance().subPlanetLeave();
                     }
                     break;

@@ -53,16 +53,16 @@ public class UI_Coin_LevelUpPanel : UIPanel
 
             // The cost is read before the level rises, so it is the price of the level being
             // bought.
-            int CurLaqueNum = GameAccountCahche.GetInstance().GameCacheInfo.getCurCoinValueLevelUpCoin();
+            int coin = GameAccountCahche.GetInstance().GameCacheInfo.getCurCoinValueLevelUpCoin();
 
             // The sound plays whether or not the upgrade goes through.
             HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, "button_levelup");
 
             // Coins are taken only if enough are held, so CurCoin cannot drop below zero here.
-            if (GameAccountCahche.GetInstance().GameCacheInfo.CurCoin >= CurLaqueNum)
+            if (GameAccountCahche.GetInstance().GameCacheInfo.CurCoin >= coin)
             {
                 GameAccountCahche.GetInstance().GameCacheInfo.CurCoinValueLevel += 1;
-                GameAccountCahche.GetInstance().GameCacheInfo.CurCoin -= CurLaqueNum;
+                GameAccountCahche.GetInstance().GameCacheInfo.CurCoin -= coin;
                 updateUI();
                 //通知游戏界面更新开始游戏初始钱币数量
                 MsgMgr.SendMessage(UIEventID.UpdateCoin);
@@ -87,14 +87,14 @@ public class UI_Coin_LevelUpPanel : UIPanel
                 return;
             }
 
-            int CurLaqueNum = GameAccountCahche.GetInstance().GameCacheInfo.getCurCoinValueOfflineLevelUpCoin();
+            int coin = GameAccountCahche.GetInstance().GameCacheInfo.getCurCoinValueOfflineLevelUpCoin();
 
             HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.m_btnCoinValueOfflineLevelUp.gameObject, "button_levelup");
 
-            if (GameAccountCahche.GetInstance().GameCacheInfo.CurCoin >= CurLaqueNum)
+            if (GameAccountCahche.GetInstance().GameCacheInfo.CurCoin >= coin)
             {
                 GameAccountCahche.GetInstance().GameCacheInfo.CurCoinValueOfflineLevel += 1;
-                GameAccountCahche.GetInstance().GameCacheInfo.CurCoin -= CurLaqueNum;
+                GameAccountCahche.GetInstance().GameCacheInfo.CurCoin -= coin;
                 updateUI();
 
                 //通知游戏界面更新开始游戏初始钱币数量

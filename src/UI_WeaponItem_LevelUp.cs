@@ -52,12 +52,12 @@ public class UI_WeaponItem_LevelUp : MonoBehaviour
         GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponRateLevel = 1;
         GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponPowerLevel = 1;
 
-        foreach (GameCacheInfo.WeaponLevelUpData _temp in GameAccountCahche.GetInstance().GameCacheInfo.WeaponLevelUpDataList)
+        foreach (GameCacheInfo.WeaponLevelUpData entry in GameAccountCahche.GetInstance().GameCacheInfo.WeaponLevelUpDataList)
         {
-            if (_temp.weaponId == m_weaponData.id)
+            if (entry.weaponId == m_weaponData.id)
             {
-                GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponRateLevel = _temp.weaponRateLevel;
-                GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponPowerLevel = _temp.weaponPowerLevel;
+                GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponRateLevel = entry.weaponRateLevel;
+                GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponPowerLevel = entry.weaponPowerLevel;
             }
         }
 

@@ -275,15 +275,15 @@ namespace DailyTask
         /// Updates only the first task with a matching id. Progress clamps at the target, and the
         /// completion flag is recomputed both ways. Returns whether the id was found.
         /// </summary>
-        public bool updateIngSmallTask(int id, int add_procress)
+        public bool updateIngSmallTask(int id, int add_progress)
         {
-            bool recordUseAnimalActor = false;
+            bool found = false;
             foreach (var item in m_ingSmallTaskList)
             {
                 if (item.m_id == id)
                 {
-                    item.m_cur_progress += add_procress;
-                    recordUseAnimalActor = true;
+                    item.m_cur_progress += add_progress;
+                    found = true;
                     if (item.m_cur_progress >= item.m_target_num)
                     {
                         item.m_cur_progress = item.m_target_num;
@@ -298,11 +298,11 @@ namespace DailyTask
                     break;
                 }
             }
-            return recordUseAnimalActor;
+            return found;
         }
         public bool updateIngSmallTaskReceiveStatus(int id, bool receiveStatus)
         {
-            bool recordUseAnimalActor = false;
+            bool found = false;
             foreach (var item in m_ingSmallTaskList)
             {
                 if (item.m_id == id)
@@ -318,7 +318,7 @@ namespace DailyTask
                     }
                     bool claimedBefore = item.m_hasReceivedReward;
                     item.m_hasReceivedReward = receiveStatus;
-                    recordUseAnimalActor = true;
+                    found = true;
                     GameAccountCahche.GetInstance().GameCacheInfo.IngSmallTaskDataList = m_ingSmallTaskList;
                     MsgMgr.SendMessage(UIEventID.UpdateSmallTask, id);
                     if (receiveStatus && !claimedBefore)
@@ -329,13 +329,13 @@ namespace DailyTask
                     break;
                 }
             }
-            return recordUseAnimalActor;
+            return found;
         }
         /// <summary>
         /// Unlike the id version, this updates every task of the given type and never clears the
         /// completion flag. Returns whether any task matched.
         /// </summary>
-        public bool updateIngSmallTaskProcessByType(TaskType type, int add_procress)
+        public bool updateIngSmallTaskProcessByType(TaskType type, int add_progress)
         {
             bool pushMsg = false;
             foreach (var item in m_ingSmallTaskList)
@@ -343,7 +343,7 @@ namespace DailyTask
                 if (item.m_taskType == type)
                 {
                     pushMsg = true;
-                    item.m_cur_progress += add_procress;
+                    item.m_cur_progress += add_progress;
                     if (item.m_cur_progress >= item.m_target_num)
                     {
                         item.m_cur_progress = item.m_target_num;
