@@ -60,10 +60,10 @@ public class ADSBannerUnion : BaseBanner
     #endregion
     private sealed class NativeAdInteractionListener : IInteractionAdInteractionListener
     {
-        ADSInsterstitialUnion example;
-        public NativeAdInteractionListener(ADSInsterstitialUnion example)
+        ADSInsterstitialUnion interstitial;
+        public NativeAdInteractionListener(ADSInsterstitialUnion interstitial)
         {
-            this.example = example;
+            this.interstitial = interstitial;
         }
 
         public void OnAdShow()
@@ -84,16 +84,16 @@ public class ADSBannerUnion : BaseBanner
 
     private sealed class NativeAdListener : INativeAdListener
     {
-        ADSBannerUnion example;
-        public NativeAdListener(ADSBannerUnion example)
+        ADSBannerUnion banner;
+        public NativeAdListener(ADSBannerUnion banner)
         {
-            this.example = example;
+            this.banner = banner;
         }
 
         public void OnError(int code, string message)
         {
             Debug.LogError("OnNativeAdError: " + message);
-            example.bannerAdOnLoadError(__slotId, message + " code: " + code);
+            banner.bannerAdOnLoadError(__slotId, message + " code: " + code);
         }
         /// <summary>
         /// Both fields get the first ad of the list. An empty list leaves them unchanged, but
@@ -103,12 +103,12 @@ public class ADSBannerUnion : BaseBanner
         {
             if (list.Call<int>("size") > 0)
             {
-                example.mBannerAd = list.Call<AndroidJavaObject>("get", 0);
-                example.mIntersititialAd = list.Call<AndroidJavaObject>("get", 0);
+                banner.mBannerAd = list.Call<AndroidJavaObject>("get", 0);
+                banner.mIntersititialAd = list.Call<AndroidJavaObject>("get", 0);
             }
 
             Debug.Log("OnNativeAdLoad");
-            example.bannerAdOnLoadSuccess(__slotId);
+            banner.bannerAdOnLoadSuccess(__slotId);
         }
     }
     void Awake()

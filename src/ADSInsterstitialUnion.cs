@@ -140,11 +140,11 @@ public class ADSInsterstitialUnion : BaseInterstitial
         class NativeAdListener : INativeAdListener
         {
 
-            private ADSInsterstitialUnion example;
+            private ADSInsterstitialUnion interstitial;
 
-            public NativeAdListener(ADSInsterstitialUnion example)
+            public NativeAdListener(ADSInsterstitialUnion interstitial)
             {
-                this.example = example;
+                this.interstitial = interstitial;
             }
 
             public void OnNativeAdLoad(AndroidJavaObject list, NativeAd ad)
@@ -153,14 +153,14 @@ public class ADSInsterstitialUnion : BaseInterstitial
                 // but success is still reported below.
                 if (list.Call<int>("size") > 0)
                 {
-                    example.mBannerAd = list.Call<AndroidJavaObject>("get", 0);
-                    example.mIntersititialAd = list.Call<AndroidJavaObject>("get", 0);
+                    interstitial.mBannerAd = list.Call<AndroidJavaObject>("get", 0);
+                    interstitial.mIntersititialAd = list.Call<AndroidJavaObject>("get", 0);
                 }
 
 
                 Debug.Log("OnNativeAdLoad");
 
-                example.actionForIntsLoadSuccess(__slotId, "load success");
+                interstitial.actionForIntsLoadSuccess(__slotId, "load success");
 
             }
 
@@ -172,7 +172,7 @@ public class ADSInsterstitialUnion : BaseInterstitial
             {
                 Debug.LogError("OnNativeAdError: " + message);
 
-                example.HandleOnAdFailedToLoad();
+                interstitial.HandleOnAdFailedToLoad();
             }
         }
         #endregion
@@ -219,10 +219,10 @@ public class ADSInsterstitialUnion : BaseInterstitial
 
     class NativeAdInteractionListener : IInteractionAdInteractionListener
     {
-        private ADSInsterstitialUnion example;
-        public NativeAdInteractionListener(ADSInsterstitialUnion example)
+        private ADSInsterstitialUnion interstitial;
+        public NativeAdInteractionListener(ADSInsterstitialUnion interstitial)
         {
-            this.example = example;
+            this.interstitial = interstitial;
         }
 
         /// <summary>
@@ -231,7 +231,7 @@ public class ADSInsterstitialUnion : BaseInterstitial
         public void OnAdShow()
         {
             Debug.Log("NativeAd show");
-            example.actionForInterstitialDidShow(__slotId, "show");
+            interstitial.actionForInterstitialDidShow(__slotId, "show");
 
         }
 
@@ -241,7 +241,7 @@ public class ADSInsterstitialUnion : BaseInterstitial
         public void OnAdClicked()
         {
             Debug.Log("NativeAd click");
-            example.actionForInterstitialDidClick(__slotId, "click");
+            interstitial.actionForInterstitialDidClick(__slotId, "click");
         }
 
         /// <summary>
@@ -251,7 +251,7 @@ public class ADSInsterstitialUnion : BaseInterstitial
         public void OnAdDismiss()
         {
             Debug.Log("NativeAd close");
-            example.actionForInterstitialDidClose(__slotId, "close");
+            interstitial.actionForInterstitialDidClose(__slotId, "close");
         }
     }
 }

@@ -85,11 +85,11 @@ public class ADSInsterstitialUnion_fullRewardVideo : BaseInterstitial {
     class FullScreenVideoAdListener : IFullScreenVideoAdListener
     {
 
-        private ADSInsterstitialUnion_fullRewardVideo example;
+        private ADSInsterstitialUnion_fullRewardVideo interstitial;
 
-        public FullScreenVideoAdListener(ADSInsterstitialUnion_fullRewardVideo example)
+        public FullScreenVideoAdListener(ADSInsterstitialUnion_fullRewardVideo interstitial)
         {
-            this.example = example;
+            this.interstitial = interstitial;
         }
 
         /// <summary>
@@ -104,12 +104,12 @@ public class ADSInsterstitialUnion_fullRewardVideo : BaseInterstitial {
 
             // Reported before the listeners are attached and the field is set, so at this moment
             // the base handlers still see the old value, which is null after a show.
-            example.actionForIntsLoadSuccess(__slotId, "load success");
+            interstitial.actionForIntsLoadSuccess(__slotId, "load success");
 
-            ad.SetFullScreenVideoAdInteractionListener(new FullScreenAdInteractionListener(example));
-            ad.SetDownloadListener(new AppDownloadListener(example));
+            ad.SetFullScreenVideoAdInteractionListener(new FullScreenAdInteractionListener(interstitial));
+            ad.SetDownloadListener(new AppDownloadListener(interstitial));
 
-            example.fullScreenVideoAd = ad;
+            interstitial.fullScreenVideoAd = ad;
         }
 
         public void OnFullScreenVideoCached()
@@ -123,7 +123,7 @@ public class ADSInsterstitialUnion_fullRewardVideo : BaseInterstitial {
             Debug.LogError("OnFullScreenError: " + code + " message = " + message );
 
             // No retry here; the next PlayInterstitial or RequestInterstitial starts one.
-            example.HandleOnAdFailedToLoad();
+            interstitial.HandleOnAdFailedToLoad();
         }
     }
     #endregion
@@ -131,11 +131,11 @@ public class ADSInsterstitialUnion_fullRewardVideo : BaseInterstitial {
     #region FullScreenVideoAdInteractionListener
     class FullScreenAdInteractionListener : IFullScreenVideoAdInteractionListener
     {
-        private ADSInsterstitialUnion_fullRewardVideo example;
+        private ADSInsterstitialUnion_fullRewardVideo interstitial;
 
-        public FullScreenAdInteractionListener(ADSInsterstitialUnion_fullRewardVideo example)
+        public FullScreenAdInteractionListener(ADSInsterstitialUnion_fullRewardVideo interstitial)
         {
-            this.example = example;
+            this.interstitial = interstitial;
         }
 
         /// <summary>
@@ -145,20 +145,20 @@ public class ADSInsterstitialUnion_fullRewardVideo : BaseInterstitial {
         public void OnAdShow()
         {
             Debug.Log("fullScreenVideoAd show");
-            example.actionForInterstitialDidShow(__slotId, "show");
+            interstitial.actionForInterstitialDidShow(__slotId, "show");
 
         }
 
         public void OnAdVideoBarClick()
         {
             Debug.Log("fullScreenVideoAd bar click");
-            example.actionForInterstitialDidClick(__slotId, "click");
+            interstitial.actionForInterstitialDidClick(__slotId, "click");
         }
 
         public void OnAdClose()
         {
             Debug.Log("fullScreenVideoAd close");
-            example.actionForInterstitialDidClose(__slotId, "close");
+            interstitial.actionForInterstitialDidClose(__slotId, "close");
         }
 
         //视频播放完成回调
@@ -187,10 +187,10 @@ public class ADSInsterstitialUnion_fullRewardVideo : BaseInterstitial {
 
     class AppDownloadListener : IAppDownloadListener
     {
-        private ADSInsterstitialUnion_fullRewardVideo example;
-        public AppDownloadListener(ADSInsterstitialUnion_fullRewardVideo example)
+        private ADSInsterstitialUnion_fullRewardVideo interstitial;
+        public AppDownloadListener(ADSInsterstitialUnion_fullRewardVideo interstitial)
         {
-            this.example = example;
+            this.interstitial = interstitial;
         }
 
         public void OnIdle()

@@ -162,11 +162,11 @@ public class ADSVideoUnion : BaseVideo
     class RewardVideoAdListener : IRewardVideoAdListener
     {
 
-        private ADSVideoUnion example;
+        private ADSVideoUnion video;
 
-        public RewardVideoAdListener(ADSVideoUnion example)
+        public RewardVideoAdListener(ADSVideoUnion video)
         {
-            this.example = example;
+            this.video = video;
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ public class ADSVideoUnion : BaseVideo
             Debug.LogError("OnRewardError: " + message);
 
             // A failure clears nothing. The retry comes from the 20 s timer in Update.
-            example.actionForRewardLoadFail(__slotId, "Loaded");
+            video.actionForRewardLoadFail(__slotId, "Loaded");
         }
 
         /// <summary>
@@ -188,12 +188,12 @@ public class ADSVideoUnion : BaseVideo
             Debug.Log("OnRewardVideoAdLoad");
             // Success is reported before the listeners are attached and rewardAd is set, so the
             // base handlers run while new_loadComplete still returns false.
-            example.actionForRewardLoadSuccess(__slotId, "Loaded");
+            video.actionForRewardLoadSuccess(__slotId, "Loaded");
 
-            ad.SetRewardAdInteractionListener(new RewardAdInteractionListener(example));
-            ad.SetDownloadListener(new AppDownloadListener(example));
+            ad.SetRewardAdInteractionListener(new RewardAdInteractionListener(video));
+            ad.SetDownloadListener(new AppDownloadListener(video));
 
-            example.rewardAd = ad;
+            video.rewardAd = ad;
         }
 
         //视频广告加载后缓存到本地的回调，在此回调后播放视频不会发生loading现象
@@ -212,11 +212,11 @@ public class ADSVideoUnion : BaseVideo
 
     class RewardAdInteractionListener : IRewardAdInteractionListener
     {
-        private ADSVideoUnion example;
+        private ADSVideoUnion video;
 
-        public RewardAdInteractionListener(ADSVideoUnion example)
+        public RewardAdInteractionListener(ADSVideoUnion video)
         {
-            this.example = example;
+            this.video = video;
         }
 
         /// <summary>
@@ -235,7 +235,7 @@ public class ADSVideoUnion : BaseVideo
         {
             Debug.Log("rewardVideoAd bar click");
             
-            example.actionForSdkRewardDidClick(__slotId, "click");
+            video.actionForSdkRewardDidClick(__slotId, "click");
         }
 
         /// <summary>
@@ -247,7 +247,7 @@ public class ADSVideoUnion : BaseVideo
         public void OnAdClose()
         {
             Debug.Log("rewardVideoAd close");
-            example.actionForSdkRewardDidClose(__slotId, "click");
+            video.actionForSdkRewardDidClose(__slotId, "click");
         }
 
         //视频播放完成的回调
@@ -257,7 +257,7 @@ public class ADSVideoUnion : BaseVideo
         {
             Debug.Log("rewardVideoAd complete");
             // The reward is granted when playback completes; OnRewardVerify takes no action.
-            example.actionForSdkRewardDidGiven(__slotId, "click");
+            video.actionForSdkRewardDidGiven(__slotId, "click");
         }
 
         public void OnVideoError()
@@ -281,10 +281,10 @@ public class ADSVideoUnion : BaseVideo
 
     class AppDownloadListener : IAppDownloadListener
     {
-        private ADSVideoUnion example;
-        public AppDownloadListener(ADSVideoUnion example)
+        private ADSVideoUnion video;
+        public AppDownloadListener(ADSVideoUnion video)
         {
-            this.example = example;
+            this.video = video;
         }
 
         public void OnIdle()
