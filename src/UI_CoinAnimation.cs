@@ -75,20 +75,20 @@ public class UI_CoinAnimation : MonoBehaviour
     /// </summary>
     public static UI_CoinAnimation create(Transform parent,  Vector3 startPos_worldSpace,float scale=1f)
     {
-        UI_CoinAnimation imgBG = ResLoader.LoadAndCreat(PrefabPath).GetComponent<UI_CoinAnimation>();
+        UI_CoinAnimation coinAnimation = ResLoader.LoadAndCreat(PrefabPath).GetComponent<UI_CoinAnimation>();
         if (parent != null)
         {
-            imgBG.transform.SetParent(parent);
+            coinAnimation.transform.SetParent(parent);
             
 
         }
         // Scale and position are set after SetParent, so the prefab scale and the world start
         // position are not altered by the parent.
-        imgBG.transform.localScale = Vector3.one * scale;
+        coinAnimation.transform.localScale = Vector3.one * scale;
 
-        imgBG.transform.position = startPos_worldSpace;
+        coinAnimation.transform.position = startPos_worldSpace;
 
-        return imgBG;
+        return coinAnimation;
     }
 
 }

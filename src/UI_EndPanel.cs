@@ -136,15 +136,15 @@ public class UI_EndPanel : UIPanel
     /// </summary>
     void watchVideoSucessCallBack()
     {
-        int normalCoin = GameControl.GetInstance().CurrentScore* m_watchVideo_multiple;
+        int watchVideoCoin = GameControl.GetInstance().CurrentScore* m_watchVideo_multiple;
         HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, "Button");
-        GameAccountCahche.GetInstance().GameCacheInfo.CurCoin += normalCoin;
+        GameAccountCahche.GetInstance().GameCacheInfo.CurCoin += watchVideoCoin;
         MsgMgr.SendMessage(UIEventID.UpdateCoin);
 
         doClose();
 
         //飞金币反馈
-        MsgMgr.SendMessage(UIEventID.FlyCoinNotify, normalCoin, this.m_btnWatchVideo.transform.position.x, this.m_btnWatchVideo.transform.position.y, this.m_btnWatchVideo.transform.position.z);
+        MsgMgr.SendMessage(UIEventID.FlyCoinNotify, watchVideoCoin, this.m_btnWatchVideo.transform.position.x, this.m_btnWatchVideo.transform.position.y, this.m_btnWatchVideo.transform.position.z);
 
     }
 
