@@ -241,7 +241,7 @@ public class GameCache : HS.Base.HS_SingletonGameObject<GameCache>
                             D.LogError("数据表 " + arg.type + " 数据类型错误，字段名字为 : " + pInfo.Name + ",字段值为：" + child[e] + ",应该是这种类型：" + pInfo.PropertyType);
                         }
                     }
-                    int index = Convert.ToInt32((child["id"]).ToString());
+                    int index = Convert.ToInt32(child["id"].ToString());
 
                     // Add throws on a duplicate id, which drops the rest of that table and skips
                     // its Index increment, so loading never completes.
@@ -371,8 +371,7 @@ public class GameCache : HS.Base.HS_SingletonGameObject<GameCache>
         /// </summary>
         public LocalDataInitItem(string _url, IDictionary _handle, Type _type)
         {
-            string str = ".json";
-            url = _url + str;
+            url = _url + ".json";
             handle = _handle;
             type = _type;
         }

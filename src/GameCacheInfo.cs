@@ -138,8 +138,7 @@ public class GameCacheInfo
         PlaneData _planeData = HS.Base.HS_SingletonGameObject<GameCache>.GetInstance().PlaneData[GameAccountCahche.GetInstance().GameCacheInfo.CurPlaneId];
         // Level 1 already includes one RateUp. For example, level 1, RateUp 2 and Rate0 10 give
         // 12.
-        int CurRateValue = GameAccountCahche.GetInstance().GameCacheInfo.CurPlaneRateLevel * _planeData.RateUp + _planeData.Rate0;
-        return CurRateValue;
+        return GameAccountCahche.GetInstance().GameCacheInfo.CurPlaneRateLevel * _planeData.RateUp + _planeData.Rate0;
     }
 
     public int getCurPlaneRateLevelUpCoin()
@@ -150,16 +149,14 @@ public class GameCacheInfo
         int NextRateLevel = GameAccountCahche.GetInstance().GameCacheInfo.CurPlaneRateLevel + 1;
         // Every upgrade cost in this class uses LevelUpCoinData entry 1.
         LevelUpCoinData _LevelUpCoinData = HS.Base.HS_SingletonGameObject<GameCache>.GetInstance().LevelUpCoinData[1];
-        int CurRateLevalUpCoin = _LevelUpCoinData.Needa * NextRateLevel * NextRateLevel + _LevelUpCoinData.Needb * NextRateLevel + _LevelUpCoinData.Needc;
-        return CurRateLevalUpCoin;
+        return _LevelUpCoinData.Needa * NextRateLevel * NextRateLevel + _LevelUpCoinData.Needb * NextRateLevel + _LevelUpCoinData.Needc;
     }
 
     //默认飞机攻击力
     public int getCurPlanePower()
     {
         PlaneData _planeData = HS.Base.HS_SingletonGameObject<GameCache>.GetInstance().PlaneData[GameAccountCahche.GetInstance().GameCacheInfo.CurPlaneId];
-        int CurPowerValue = GameAccountCahche.GetInstance().GameCacheInfo.CurPlanePowerLevel * _planeData.PowerUp + _planeData.Power0;
-        return CurPowerValue;
+        return GameAccountCahche.GetInstance().GameCacheInfo.CurPlanePowerLevel * _planeData.PowerUp + _planeData.Power0;
     }
 
     public int getCurPlanePowerLevelUpCoin()
@@ -167,8 +164,7 @@ public class GameCacheInfo
         // Same quadratic cost as the plane rate, based on the next power level.
         int NextPowerLevel = GameAccountCahche.GetInstance().GameCacheInfo.CurPlanePowerLevel + 1;
         LevelUpCoinData _LevelUpCoinData = HS.Base.HS_SingletonGameObject<GameCache>.GetInstance().LevelUpCoinData[1];
-        int CurPowerLalUpCoin = _LevelUpCoinData.Needa * NextPowerLevel * NextPowerLevel + _LevelUpCoinData.Needb * NextPowerLevel + _LevelUpCoinData.Needc;
-        return CurPowerLalUpCoin;
+        return _LevelUpCoinData.Needa * NextPowerLevel * NextPowerLevel + _LevelUpCoinData.Needb * NextPowerLevel + _LevelUpCoinData.Needc;
     }
 
     //当前默认子弹射速
@@ -176,8 +172,7 @@ public class GameCacheInfo
     {
         WeaponData _weaponData = HS.Base.HS_SingletonGameObject<GameCache>.GetInstance().WeaponData[GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponId];
         // Same shape as the plane rate: level * SpeedUp + Speed0.
-        double CurWeaponRateValue = GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponRateLevel * _weaponData.SpeedUp + _weaponData.Speed0;
-        return CurWeaponRateValue;
+        return GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponRateLevel * _weaponData.SpeedUp + _weaponData.Speed0;
     }
 
     public int getCurWeaponRateLevelUpCoin()
@@ -185,16 +180,14 @@ public class GameCacheInfo
         // Same quadratic cost, based on the next weapon rate level.
         int NextWeaponRateLevel = GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponRateLevel+1;
         LevelUpCoinData _LevelUpCoinData = HS.Base.HS_SingletonGameObject<GameCache>.GetInstance().LevelUpCoinData[1];
-        int CurWeaponRateLevelUpCoin = _LevelUpCoinData.Needa * NextWeaponRateLevel * NextWeaponRateLevel + _LevelUpCoinData.Needb * NextWeaponRateLevel + _LevelUpCoinData.Needc;
-        return CurWeaponRateLevelUpCoin;
+        return _LevelUpCoinData.Needa * NextWeaponRateLevel * NextWeaponRateLevel + _LevelUpCoinData.Needb * NextWeaponRateLevel + _LevelUpCoinData.Needc;
     }
 
     //当前默认子弹威力
     public float getCurWeaponPower()
     {
         WeaponData _weaponData = HS.Base.HS_SingletonGameObject<GameCache>.GetInstance().WeaponData[GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponId];
-        float CurWeaponPowerValue = GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponPowerLevel * _weaponData.PowerUp + _weaponData.Power0;
-        return CurWeaponPowerValue;
+        return GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponPowerLevel * _weaponData.PowerUp + _weaponData.Power0;
     }
 
     public int getCurWeaponPowerLevelUpCoin()
@@ -202,16 +195,14 @@ public class GameCacheInfo
         // Same quadratic cost, based on the next weapon power level.
         int NextWeaponPowerLevel = GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponPowerLevel + 1;
         LevelUpCoinData _LevelUpCoinData = HS.Base.HS_SingletonGameObject<GameCache>.GetInstance().LevelUpCoinData[1];
-        int CurWeaponPowerLeelUpCoin = _LevelUpCoinData.Needa * NextWeaponPowerLevel * NextWeaponPowerLevel + _LevelUpCoinData.Needb * NextWeaponPowerLevel + _LevelUpCoinData.Needc;
-        return CurWeaponPowerLeelUpCoin;
+        return _LevelUpCoinData.Needa * NextWeaponPowerLevel * NextWeaponPowerLevel + _LevelUpCoinData.Needb * NextWeaponPowerLevel + _LevelUpCoinData.Needc;
     }
 
     //当前每次游戏开始时的钱币
     public int getCurCoinValue()
     {
         // The value is the level itself, so level 3 gives 3 coins.
-        int CoinValue = GameAccountCahche.GetInstance().GameCacheInfo.CurCoinValueLevel;
-        return CoinValue;
+        return GameAccountCahche.GetInstance().GameCacheInfo.CurCoinValueLevel;
     }
 
     //当前离线的钱币
@@ -221,8 +212,7 @@ public class GameCacheInfo
         FreeCoinData _FreeCoinData = HS.Base.HS_SingletonGameObject<GameCache>.GetInstance().FreeCoinData[1];
         // Level * CoinUp + Coin0 from FreeCoinData entry 1. For example, level 2, CoinUp 5 and
         // Coin0 10 give 20.
-        int CoinOffilineValue = Level * _FreeCoinData.CoinUp + _FreeCoinData.Coin0;
-        return CoinOffilineValue;
+        return Level * _FreeCoinData.CoinUp + _FreeCoinData.Coin0;
     }
 
     //下一级每次游戏开始钱币敌
@@ -231,8 +221,7 @@ public class GameCacheInfo
         // Same quadratic cost, based on the next start-coin level.
         int NextLevel = GameAccountCahche.GetInstance().GameCacheInfo.CurCoinValueLevel + 1;
         LevelUpCoinData _LevelUpCoinData = HS.Base.HS_SingletonGameObject<GameCache>.GetInstance().LevelUpCoinData[1];
-        int CoinValueLeelUpCoin = _LevelUpCoinData.Needa * NextLevel * NextLevel + _LevelUpCoinData.Needb * NextLevel + _LevelUpCoinData.Needc;
-        return CoinValueLeelUpCoin;
+        return _LevelUpCoinData.Needa * NextLevel * NextLevel + _LevelUpCoinData.Needb * NextLevel + _LevelUpCoinData.Needc;
     }
 
     //下一级离线钱币敌
@@ -241,7 +230,6 @@ public class GameCacheInfo
         // Same quadratic cost, based on the next offline-coin level.
         int NextLevel = GameAccountCahche.GetInstance().GameCacheInfo.CurCoinValueOfflineLevel + 1;
         LevelUpCoinData _LevelUpCoinData = HS.Base.HS_SingletonGameObject<GameCache>.GetInstance().LevelUpCoinData[1];
-        int CoinValueOfflineLeelUpCoin = _LevelUpCoinData.Needa * NextLevel * NextLevel + _LevelUpCoinData.Needb * NextLevel + _LevelUpCoinData.Needc;
-        return CoinValueOfflineLeelUpCoin;
+        return _LevelUpCoinData.Needa * NextLevel * NextLevel + _LevelUpCoinData.Needb * NextLevel + _LevelUpCoinData.Needc;
     }
 }

@@ -442,7 +442,7 @@ public class PlanetCtrl : MonoBehaviour
         var type = data.Type;
         var speed = data.Speed / 5f;
         // Starting direction points mostly downward, tilted at most about 27 degrees.
-        Vector3 direction = new Vector3(UnityEngine.Random.Range(-50, 50), -(100), 0);
+        Vector3 direction = new Vector3(UnityEngine.Random.Range(-50, 50), -100, 0);
         direction.Normalize();
         var spliteOnce = UnityEngine.Random.Range(data.SplitOnce1, data.SplitOnce2);
         var spliteTimes = UnityEngine.Random.Range(data.SplitTimes1, data.SplitTimes2);
@@ -467,7 +467,7 @@ public class PlanetCtrl : MonoBehaviour
 
         GameObject go = ResLoader.LoadAndCreat("Prefab/Planet", transform.parent);
         var skinPath = this.skinPath;
-        var initpos = base.transform.position;
+        var initpos = transform.position;
         initpos.x = UnityEngine.Random.Range(initpos.x - 0.1f, initpos.x + 0.1f);
         initpos.y = UnityEngine.Random.Range(initpos.y - 0.1f, initpos.y + 0.1f);
         var type = this.type;
@@ -487,7 +487,7 @@ public class PlanetCtrl : MonoBehaviour
         }
         else
         {
-            direction = new UnityEngine.Vector3(UnityEngine.Random.Range(-50, 50), -(100), 0);
+            direction = new Vector3(UnityEngine.Random.Range(-50, 50), -100, 0);
         }
         direction.Normalize();
         var delay = 0;

@@ -85,11 +85,11 @@ public class PlanetManager : MonoBehaviour
         int[] num1 = new int[3] { curLD.Num1, curLD.Num1, curLD.Num1 };
         int[] num2 = new int[3] { curLD.Num2, curLD.Num2, curLD.Num2 };
         int planTotalCount = 0;
-        for (int i = 0; i < lv.Length + 0; i++)
+        for (int i = 0; i < lv.Length; i++)
         {
             // Integer Range excludes the max: with Num1 9, Num2 15 and three ids, each id gets 3
             // or 4 entries.
-            int r = UnityEngine.Random.Range(num1[i] / lv.Length, (num2[i]) / lv.Length);
+            int r = UnityEngine.Random.Range(num1[i] / lv.Length, num2[i] / lv.Length);
             planTotalCount += r;
             for (int j = 0; j < r; j++)
             {
@@ -192,7 +192,7 @@ public class PlanetManager : MonoBehaviour
         }
         else if (IsOutTimes < 3)
         {
-            if (IsOutCount >= (int)(total * 1f))
+            if (IsOutCount >= total)
             {
                 return;
             }

@@ -55,11 +55,10 @@ public class PropManager : MonoBehaviour
         TotalCount = 0;
         IsOutCount = 0;
         string[] lv = curLD.Propid.Split(',');
-        int num = curLD.PropNum;
         for (int i = 0; i < lv.Length; i++)
         {
             // Integer division drops the remainder: PropNum 7 over 3 ids gives 2 each, so 6 props.
-            int r =num/ lv.Length;
+            int r = curLD.PropNum / lv.Length;
             for (int j = 0; j < r; j++)
             {
                 PropQueue pq = new PropQueue();
@@ -139,25 +138,24 @@ public class PropManager : MonoBehaviour
         if (propList.Count <= 0)
             return;
 
-        int total = TotalCount;
         // Props follow the planet waves; with TotalCount 6 the limits are 1, 3, then 6.
         if (PlanetManager.Instance.IsOutTimes < 1)
         {
-            if (IsOutCount >= (int)(total * 0.3f))
+            if (IsOutCount >= (int)(TotalCount * 0.3f))
             {
                 return;
             }
         }
         else if (PlanetManager.Instance.IsOutTimes < 2)
         {
-            if (IsOutCount >= (int)(total * 0.6f))
+            if (IsOutCount >= (int)(TotalCount * 0.6f))
             {
                 return;
             }
         }
         else if (PlanetManager.Instance.IsOutTimes < 3)
         {
-            if (IsOutCount >= (int)(total * 1f))
+            if (IsOutCount >= TotalCount)
             {
                 return;
             }

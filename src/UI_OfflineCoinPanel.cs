@@ -78,7 +78,7 @@ public class UI_OfflineCoinPanel : UIPanel
             SoundManage.GetInstance().PlayerSound(this.gameObject, "Button");
             // The payout is credited before the claim time is reset, so the next calculation
             // starts again from this moment.
-            GameAccountCahche.GetInstance().GameCacheInfo.CurCoin += Convert.ToInt32(m_coin_normal);
+            GameAccountCahche.GetInstance().GameCacheInfo.CurCoin += m_coin_normal;
             GameAccountCahche.GetInstance().GameCacheInfo.DateTimeUtcReceiveOfflineCoin = DateTime.UtcNow;
             CancelInvoke("calculateCoin");
             // Restarting the timer recomputes the amount straight away from the new claim time.
@@ -86,7 +86,7 @@ public class UI_OfflineCoinPanel : UIPanel
             MsgMgr.SendMessage(UIEventID.UpdateCoin);
             UIMgr.DestoryUI(NAME);
             // The fly-coin effect starts at the receive button's world position.
-            MsgMgr.SendMessage(UIEventID.FlyCoinNotify, Convert.ToInt32(m_coin_normal), m_btnReceive.transform.position.x, m_btnReceive.transform.position.y, m_btnReceive.transform.position.z);
+            MsgMgr.SendMessage(UIEventID.FlyCoinNotify, m_coin_normal, m_btnReceive.transform.position.x, m_btnReceive.transform.position.y, m_btnReceive.transform.position.z);
         };
 
         EventTriggerListener.Get(m_btnWatchVideo.gameObject).onClick = delegate (GameObject go, bool p)
@@ -104,13 +104,13 @@ public class UI_OfflineCoinPanel : UIPanel
     private void watchVideoSucessCallBack()
     {
         SoundManage.GetInstance().PlayerSound(this.gameObject, "Button");
-        GameAccountCahche.GetInstance().GameCacheInfo.CurCoin += Convert.ToInt32(m_coin_watchVideo);
+        GameAccountCahche.GetInstance().GameCacheInfo.CurCoin += m_coin_watchVideo;
         GameAccountCahche.GetInstance().GameCacheInfo.DateTimeUtcReceiveOfflineCoin = DateTime.UtcNow;
         CancelInvoke("calculateCoin");
         InvokeRepeating("calculateCoin", 0.0f, 5.0f);
         MsgMgr.SendMessage(UIEventID.UpdateCoin);
         UIMgr.DestoryUI(NAME);
-        MsgMgr.SendMessage(UIEventID.FlyCoinNotify, Convert.ToInt32(m_coin_watchVideo), m_btnWatchVideo.transform.position.x, m_btnWatchVideo.transform.position.y, m_btnWatchVideo.transform.position.z);
+        MsgMgr.SendMessage(UIEventID.FlyCoinNotify, m_coin_watchVideo, m_btnWatchVideo.transform.position.x, m_btnWatchVideo.transform.position.y, m_btnWatchVideo.transform.position.z);
     }
 
     /// <summary>
@@ -122,8 +122,8 @@ public class UI_OfflineCoinPanel : UIPanel
 
     private void updateUI()
     {
-        m_textReceiveCoin.text = Convert.ToInt32(m_coin_normal).ToString();
-        m_textWatchVideoCoin.text = Convert.ToInt32(m_coin_watchVideo).ToString();
+        m_textReceiveCoin.text = m_coin_normal.ToString();
+        m_textWatchVideoCoin.text = m_coin_watchVideo.ToString();
         m_textWatchVideoXN.text = string.Format("x{0}", m_watchVideo_multiple);
     }
 
@@ -133,27 +133,22 @@ public class UI_OfflineCoinPanel : UIPanel
     /// </summary>
     private void calculateCoin()
     {
-        FreeCoinData m_data = HS_SingletonGameObject<GameCache>.GetInstance().FreeCoinData[1];
+        FreeCoinData data = HS_SingletonGameObject<GameCache>.GetInstance().FreeCoinData[1];
 
-        DateTime currDateTimeUtc = DateTime.UtcNow;
-        DateTime tempDateTimeUtc = GameAccountCahche.GetInstance().GameCacheInfo.DateTimeUtcReceiveOfflineCoin;
+        double totalSeconds = (DateTime.UtcNow - GameAccountCahche.GetInstance().GameCacheInfo.DateTimeUtcReceiveOfflineCoin).TotalSeconds;
 
-        TimeSpan tempts = currDateTimeUtc- tempDateTimeUtc;
-
-        double totalSeconds = tempts.TotalSeconds;
-
-        int m_coin_1 = GameAccountCahche.GetInstance().GameCacheInfo.getCurCoinOffilineValue();
+        int unitCoin = GameAccountCahche.GetInstance().GameCacheInfo.getCurCoinOffilineValue();
 
 
         // Only full 5-second units count, so 12.9 units are 12. The unit count is capped at
         // MaxCoinUp.
-        m_coin_normal = m_coin_1 * Math.Min((int)(totalSeconds / 5), m_data.MaxCoinUp);
+        m_coin_normal = unitCoin * Math.Min((int)(totalSeconds / 5), data.MaxCoinUp);
         m_coin_watchVideo = m_coin_normal * m_watchVideo_multiple;
 
         // A second cap on the total coins: MaxCoinUp times the offline level, plus MaxCoin0. The
         // video amount is recomputed afterwards so it always stays exactly 3 times the capped
         // normal amount.
-        m_coin_normal = Math.Min(m_coin_normal, m_data.MaxCoinUp* GameAccountCahche.GetInstance().GameCacheInfo.CurCoinValueOfflineLevel+m_data.MaxCoin0);
+        m_coin_normal = Math.Min(m_coin_normal, data.MaxCoinUp* GameAccountCahche.GetInstance().GameCacheInfo.CurCoinValueOfflineLevel+data.MaxCoin0);
         m_coin_watchVideo = m_coin_normal * m_watchVideo_multiple;
 
         updateUI();

@@ -103,13 +103,11 @@ public class UI_SettingPanel : UIPanel
     }
 
     /// <summary>
-    /// Only the music flag decides what is shown; the sound flag is read but not used.
+    /// Only the music flag decides what is shown.
     /// </summary>
     private void updateMusicStatus()
     {
-        bool m_isOpenMusic = GameAccountCahche.GetInstance().GameCacheInfo.IsOpenMusic;
-        bool m_isOpenSound = GameAccountCahche.GetInstance().GameCacheInfo.IsOpenSound;
-        if (m_isOpenMusic)
+        if (GameAccountCahche.GetInstance().GameCacheInfo.IsOpenMusic)
         {
             m_textMusicOn.gameObject.SetActive(true);
             m_textMusicOff.gameObject.SetActive(false);

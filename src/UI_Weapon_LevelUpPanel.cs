@@ -142,7 +142,6 @@ public class UI_Weapon_LevelUpPanel:UIPanel
     private void changeWeaponListener(Message msg)
     {
         // Any weapon change refreshes the whole panel.
-        string weaponId = msg.Params[0].ConverToString();
         //刷新界面
         updateUI();
     }
