@@ -95,7 +95,7 @@ public class GameCache : HS.Base.HS_SingletonGameObject<GameCache>
 
     private void Start()
     {
-        UIMgr.ShowUI("UI_EffectPanel", UILevel.Forward, null, "");
+        UIMgr.ShowUI(UI_EffectPanel.NAME, UILevel.Forward, null, "");
         // Reapplies the saved resolution when it differs from the current screen width.
         if (GameAccountCahche.GetInstance().GameCacheInfo.width != Screen.width)
         {
@@ -136,7 +136,7 @@ public class GameCache : HS.Base.HS_SingletonGameObject<GameCache>
         }
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            UIMgr.ShowUI("UI_ExitPanel", UILevel.Forward, null, "");
+            UIMgr.ShowUI(UI_ExitPanel.NAME, UILevel.Forward, null, "");
         }
     }
 

@@ -73,7 +73,7 @@ public class UI_Coin_LevelUpPanel : UIPanel
             else
             {
                 // Not enough coins: shows a toast with description 26.
-                UIMgr.ShowUI("UI_CommonPanel", UILevel.Toast);
+                UIMgr.ShowUI(UI_CommonPanel.NAME, UILevel.Toast);
                 UIMgr.GetUI<UI_CommonPanel>().setTextInfo(SystemLanguage.Instance.GetDescribe(26));
             }
         };
@@ -103,7 +103,7 @@ public class UI_Coin_LevelUpPanel : UIPanel
             }
             else
             {
-                UIMgr.ShowUI("UI_CommonPanel", UILevel.Toast);
+                UIMgr.ShowUI(UI_CommonPanel.NAME, UILevel.Toast);
                 UIMgr.GetUI<UI_CommonPanel>().setTextInfo(SystemLanguage.Instance.GetDescribe(26));
             }
         };

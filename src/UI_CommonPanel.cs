@@ -77,7 +77,7 @@ public class UI_CommonPanel : UIPanel
     {
         m_btnClose.onClick.AddListener(delegate ()
         {
-            HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, "Button");
+            HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
             UIMgr.DestoryUI(UI_CommonPanel.NAME);
         });
 
@@ -85,7 +85,7 @@ public class UI_CommonPanel : UIPanel
         // the close button.
         EventTriggerListener.Get(m_btnConfirm.gameObject).onClick = delegate
         {
-            HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, "Button");
+            HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
             UIMgr.DestoryUI(UI_CommonPanel.NAME);
         };
 

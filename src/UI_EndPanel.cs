@@ -113,7 +113,7 @@ public class UI_EndPanel : UIPanel
             ADSManage.GetInstance().ShowInterstitial();
             // The score is read before doClose, because doClose resets the game.
             int normalCoin = GameControl.GetInstance().CurrentScore;
-            HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, "Button");
+            HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
             GameAccountCahche.GetInstance().GameCacheInfo.CurCoin += normalCoin;
             MsgMgr.SendMessage(UIEventID.UpdateCoin);
 
@@ -137,7 +137,7 @@ public class UI_EndPanel : UIPanel
     void watchVideoSucessCallBack()
     {
         int watchVideoCoin = GameControl.GetInstance().CurrentScore* m_watchVideo_multiple;
-        HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, "Button");
+        HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
         GameAccountCahche.GetInstance().GameCacheInfo.CurCoin += watchVideoCoin;
         MsgMgr.SendMessage(UIEventID.UpdateCoin);
 

@@ -87,7 +87,7 @@ public class UI_EndWatchVideoPanel : UIPanel
 
     void watchVideoSucessCallBack()
     {
-        HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, "Button");
+        HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
         UIMgr.ShowUI(UI_PlayPanel.NAME);
         UIMgr.DestoryUI(UI_EndWatchVideoPanel.NAME);
         // The revive is applied after the play panel is shown and this panel is destroyed.

@@ -72,7 +72,7 @@ public class UI_ExitPanel : UIPanel
 
         EventTriggerListener.Get(m_btnYes.gameObject).onClick = delegate
         {
-            HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, "Button");
+            HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
             // Quits the application directly, with no further confirmation.
             Application.Quit();
         };

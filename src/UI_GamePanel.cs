@@ -89,7 +89,7 @@ public class UI_GamePanel : UIPanel
     protected override void InitUI(IUIData uiData = null)
     {
         mData = uiData as UI_GamePanelData ?? new UI_GamePanelData();
-        HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayMusic("BGM");
+        HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayMusic(ConstData.BgMusicName);
         GameAccountCahche.GetInstance().GameCacheInfo.CheckIsIncludeSkinDataID(GameAccountCahche.GetInstance().GameCacheInfo.CurSkinDataID);
         GameAccountCahche.GetInstance().GameCacheInfo.initWeaponLevelUpList();
 
@@ -178,7 +178,7 @@ public class UI_GamePanel : UIPanel
             // game.
             if(!destoryLevelUpPanel())
             {
-                HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, "Button");
+                HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
                 UIMgr.ShowUI(UI_PlayPanel.NAME);
                 UIMgr.DestoryUI(UI_GamePanel.NAME);
                 GameControl.GetInstance().Restart();
@@ -187,7 +187,7 @@ public class UI_GamePanel : UIPanel
 
         EventTriggerListener.Get(m_btnPlaneProp.gameObject).onClick = delegate
         {
-            HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, "Button");
+            HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
             // Any open upgrade panel is closed first, so at most one is shown at a time.
             destoryLevelUpPanel();
             UIMgr.ShowUI(UI_Plane_LevelUpPanel.NAME, UILevel.Common);
@@ -195,14 +195,14 @@ public class UI_GamePanel : UIPanel
         };
         EventTriggerListener.Get(m_btnWeaponProp.gameObject).onClick = delegate
         {
-            HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, "Button");
+            HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
             destoryLevelUpPanel();
             UIMgr.ShowUI(UI_Weapon_LevelUpPanel.NAME, UILevel.Common);
             m_curLevelUpPanel = UI_Weapon_LevelUpPanel.NAME;
         };
         EventTriggerListener.Get(m_btnCoinProp.gameObject).onClick = delegate
         {
-            HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, "Button");
+            HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
             destoryLevelUpPanel();
             UIMgr.ShowUI(UI_Coin_LevelUpPanel.NAME, UILevel.Common);
             m_curLevelUpPanel = UI_Coin_LevelUpPanel.NAME;
@@ -229,7 +229,7 @@ public class UI_GamePanel : UIPanel
         {
             if (!destoryLevelUpPanel())
             {
-                HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, "Button");
+                HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
                 UIMgr.ShowUI(UI_SettingPanel.NAME);
             }
         };
@@ -237,7 +237,7 @@ public class UI_GamePanel : UIPanel
         {
             if (!destoryLevelUpPanel())
             {
-                HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, "Button");
+                HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
                 UIMgr.ShowUI(UI_TaskPanel.NAME);
             }
         };
@@ -246,7 +246,7 @@ public class UI_GamePanel : UIPanel
         {
             if (!destoryLevelUpPanel())
             {
-                HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, "Button");
+                HS.Base.HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
                 UIMgr.ShowUI(UI_OfflineCoinPanel.NAME);
             }
         };

@@ -64,7 +64,7 @@ public class UI_OfflineCoinPanel : UIPanel
         //按钮绑定事件
         m_btnClose.onClick.AddListener(delegate ()
         {
-            SoundManage.GetInstance().PlayerSound(this.gameObject, "Button");
+            SoundManage.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
             UIMgr.DestoryUI(NAME);
         });
 
@@ -75,7 +75,7 @@ public class UI_OfflineCoinPanel : UIPanel
 
         EventTriggerListener.Get(m_btnReceive.gameObject).onClick = delegate (GameObject go, bool p)
         {
-            SoundManage.GetInstance().PlayerSound(this.gameObject, "Button");
+            SoundManage.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
             // The payout is credited before the claim time is reset, so the next calculation
             // starts again from this moment.
             GameAccountCahche.GetInstance().GameCacheInfo.CurCoin += m_coin_normal;
@@ -103,7 +103,7 @@ public class UI_OfflineCoinPanel : UIPanel
     /// </summary>
     private void watchVideoSucessCallBack()
     {
-        SoundManage.GetInstance().PlayerSound(this.gameObject, "Button");
+        SoundManage.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
         GameAccountCahche.GetInstance().GameCacheInfo.CurCoin += m_coin_watchVideo;
         GameAccountCahche.GetInstance().GameCacheInfo.DateTimeUtcReceiveOfflineCoin = DateTime.UtcNow;
         CancelInvoke("calculateCoin");

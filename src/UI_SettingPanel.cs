@@ -53,7 +53,7 @@ public class UI_SettingPanel : UIPanel
         //按钮绑定事件
         m_btnClose.onClick.AddListener(delegate ()
         {
-            SoundManage.GetInstance().PlayerSound(this.gameObject, "Button");
+            SoundManage.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
             UIMgr.DestoryUI(NAME);
         });
 
@@ -79,8 +79,8 @@ public class UI_SettingPanel : UIPanel
             {
                 // The click sound plays only after the flags are flipped, so it is heard only when
                 // audio is being turned on.
-                SoundManage.GetInstance().PlayerSound(this.gameObject, "Button");
-                SoundManage.GetInstance().PlayMusic("BGM");
+                SoundManage.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
+                SoundManage.GetInstance().PlayMusic(ConstData.BgMusicName);
             }
             updateMusicStatus();
         };
@@ -89,7 +89,7 @@ public class UI_SettingPanel : UIPanel
         {
             // The click sound plays before the vibration flag changes, regardless of the audio
             // setting.
-            SoundManage.GetInstance().PlayerSound(this.gameObject, "Button");
+            SoundManage.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
             GameAccountCahche.GetInstance().GameCacheInfo.IsOpenShake = !GameAccountCahche.GetInstance().GameCacheInfo.IsOpenShake;
             updateShakeStatus();
         };

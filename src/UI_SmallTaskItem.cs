@@ -58,7 +58,7 @@ public class UI_SmallTaskItem : MonoBehaviour
                 return;
             }
 
-            HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(m_btnReceive.gameObject, "Button");
+            HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(m_btnReceive.gameObject, ConstData.ClickSoundName);
             // Coins are added first, then the coin display updates, then coins fly from the icon
             // position (sent as x, y, z).
             GameAccountCahche.GetInstance().GameCacheInfo.CurCoin += m_smallTaskData.m_reward_coin;
@@ -80,7 +80,7 @@ public class UI_SmallTaskItem : MonoBehaviour
                 return;
             }
 
-            HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(m_btnReceive.gameObject, "Button");
+            HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(m_btnReceive.gameObject, ConstData.ClickSoundName);
 
             if (m_smallTaskData.m_taskType == DailyTask.TaskType.Type_kill_planet ||
                   m_smallTaskData.m_taskType == DailyTask.TaskType.Type_total_damage)

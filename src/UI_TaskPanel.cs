@@ -159,7 +159,7 @@ public class UI_TaskPanel:UIPanel
         MsgMgr.AddListener(UIEventID.ReCreateTask, ReCreateTaskListener);
         m_btnClose.onClick.AddListener(() =>
             {
-                SoundManage.GetInstance().PlayerSound(gameObject, "Button");
+                SoundManage.GetInstance().PlayerSound(gameObject, ConstData.ClickSoundName);
                 UIMgr.DestoryUI(NAME);
             }
             );
@@ -176,7 +176,7 @@ public class UI_TaskPanel:UIPanel
             {
                 return;
             }
-            SoundManage.GetInstance().PlayerSound(gameObject, "Button");
+            SoundManage.GetInstance().PlayerSound(gameObject, ConstData.ClickSoundName);
             // Coins are added first, then the coin displays and fly animation are notified, and
             // only then is the reward marked received.
             GameAccountCahche.GetInstance().GameCacheInfo.CurCoin +=m_ingBigTask.m_reward_coin;
@@ -196,7 +196,7 @@ public class UI_TaskPanel:UIPanel
 
     private void watchVideoSucessCallBack()
     {
-        SoundManage.GetInstance().PlayerSound(m_btnBigTaskWatchVideo.gameObject, "Button");
+        SoundManage.GetInstance().PlayerSound(m_btnBigTaskWatchVideo.gameObject, ConstData.ClickSoundName);
         // ReCreateTaskListener re-reads the big task and rebuilds the small-task list when
         // ReCreateTask is sent.
         DailyTaskDataManager.getInstance().recreateTask();

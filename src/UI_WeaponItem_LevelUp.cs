@@ -45,7 +45,7 @@ public class UI_WeaponItem_LevelUp : MonoBehaviour
 
     void onBgBtn()
     {
-        HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, "Button");
+        HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
         // Levels reset to 1, then take the stored entry's levels if one exists, so a weapon with
         // no entry starts at level 1.
         GameAccountCahche.GetInstance().GameCacheInfo.CurWeaponId = m_weaponData.id;
@@ -72,7 +72,7 @@ public class UI_WeaponItem_LevelUp : MonoBehaviour
         // Once that level is reached, a tap only hides the overlay.
         if (m_weaponData.Unlock > GameAccountCahche.GetInstance().GameCacheInfo.CurLevel)
         {
-            HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, "Button");
+            HS_SingletonGameObject<SoundManage>.GetInstance().PlayerSound(this.gameObject, ConstData.ClickSoundName);
             UIMgr.ShowUI<UI_CommonPanel>(UILevel.Common);
             UIMgr.GetUI<UI_CommonPanel>().setTextInfo(string.Format(SystemLanguage.Instance.GetDescribe(34), m_weaponData.Unlock));
 

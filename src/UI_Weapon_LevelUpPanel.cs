@@ -95,7 +95,7 @@ public class UI_Weapon_LevelUpPanel:UIPanel
             else
             {
                 //飘字提醒金币不足
-                UIMgr.ShowUI("UI_CommonPanel", UILevel.Toast, null);
+                UIMgr.ShowUI(UI_CommonPanel.NAME, UILevel.Toast, null);
                 // ShowUI comes first so GetUI finds the toast panel.
                 UIMgr.GetUI<UI_CommonPanel>().setTextInfo(SystemLanguage.Instance.GetDescribe(26));
             }
@@ -124,7 +124,7 @@ public class UI_Weapon_LevelUpPanel:UIPanel
             else
             {
                 //飘字提醒金币不足
-                UIMgr.ShowUI("UI_CommonPanel", UILevel.Toast, null);
+                UIMgr.ShowUI(UI_CommonPanel.NAME, UILevel.Toast, null);
                 UIMgr.GetUI<UI_CommonPanel>().setTextInfo(SystemLanguage.Instance.GetDescribe(26));
             }
         };
